@@ -1,0 +1,890 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+using System.Windows.Forms;
+using System.IO;
+
+
+using renvofen.micaps3;
+
+
+namespace NumSection
+{
+    public class LevelTimeProfile : System.Windows.Forms.Form, FORM_Interface
+    {
+
+        //用于窗口消息管理
+        public event UIPanel disposePanel;
+
+        /// <summary>   
+        /// 实现向main窗口发送消息的接口程序   
+        /// </summary>   
+        /// <param name="panelDisplosed">窗体显示还是隐藏</param>   
+        /// <param name="fromPanel">这个窗口对应的panelID</param>   
+        public void FireUIMessage(Boolean panelDisplosed, int fromPanel)
+        {
+            if (disposePanel != null)
+            {
+                if (GlobalRes.micapsLog != null)
+                {
+                    GlobalRes.micapsLog.WriteLine("--调用接口通知主程序--关闭TlnP窗口" + DateTime.Now.ToLongTimeString() + "  " + fromPanel.ToString());
+                }
+                disposePanel(panelDisplosed, fromPanel);
+            }
+        }
+        /// <summary>   
+        /// Panel 的FormClosing事件，在这个事件中发送消息给main窗口   
+        /// </summary>   
+        /// <param name="sender"></param>   
+        /// <param name="e"></param>   
+        private void Panel_FormClosing(object sender, System.EventArgs e)
+        {
+            // Panel ID 3 identifies this window to the main program, and true reports that it is
+            // being closed.
+            FireUIMessage(true, 3);
+            if (GlobalRes.micapsLog != null)
+            {
+                GlobalRes.micapsLog.WriteLine("关闭TlnP窗口" + DateTime.Now.ToLongTimeString());
+            }
+        }
+
+        //剖面起点和终点
+        private PointF Start;
+        private PointF End;
+        //绘图缓存
+        private Bitmap bmp;
+        private Graphics g;
+
+        private String filePathName = "";
+        //SE点是否确定
+        private bool setSEflg = false;
+      
+        private IsoLine isoline = new IsoLine();
+        private System.ComponentModel.IContainer components = null;
+        public LevelTimeProfile()
+        {
+
+                 
+            // The back buffer is sized to the screen's working area, so resizing the picture box
+            // never has to reallocate it; drawing only ever uses the part covered by the control.
+            bmp = new Bitmap(Screen.PrimaryScreen.WorkingArea.Width, Screen.PrimaryScreen.WorkingArea.Height);
+            g = Graphics.FromImage(bmp);
+            g.SmoothingMode = SmoothingMode.HighQuality;
+            InitializeComponent();
+            profilePicture.Image = bmp;
+
+            // sProperty and cB must exist before propertyIni, which fills sProperty and loads
+            // colours. Settings are then attached to the property grid in Load, and only if
+            // loading succeeded.
+            sProperty = new LevelTimeProperty();
+            cB = new ColorLegend();
+            cB.Parent = colorLegend1;
+            propertyIni();
+
+        }
+
+        /// <summary>
+        /// 剖面数据文件读入
+        /// </summary>
+        public void readFile()
+        {
+            // Without a successfully loaded config the time span and coordinates are undefined, so
+            // nothing is read.
+            if (sProperty == null || !sProperty.iniOK)
+            {
+                return;
+            }
+            if (time != null)
+            {
+                time.readAllFiles(filePathName, sProperty.向前时间, sProperty.向后时间, sProperty.时间间隔, sProperty.起始点经度, sProperty.起始点纬度, sProperty.终止点经度, sProperty.终止点纬度);
+            }
+
+        }
+      
+        /// <summary>
+        /// 匹配单侧剖面数据文件和当前图片的大小
+        /// </summary>
+        public void prepareData()
+        {
+            //图片0长宽初始化
+            initRectangle();
+
+            if (time != null && sProperty != null && sProperty.iniOK)
+            {
+                //设置位置
+                time.getListPoints(Start, End);
+                //改变数据矩阵
+                if (!time.changeMatrix())
+                {
+                    return ;
+                }
+                //数据和坐标进行匹配
+                time.xyChange(XOYR);
+            }
+         
+
+        }
+        /// <summary>
+        /// 绘图
+        /// </summary>
+      
+        public void drawProfile()
+        {
+            getColor();
+            drawUpProfile(g);
+            drawColorBar();
+        }
+        public void drawUpProfile(Graphics grap)
+        {
+
+            if (grap == null) return;
+            grap.Clear(Color.White);
+            drawCoordinateFont(grap);
+            drawFrame(grap);
+          
+            Brush brush = new SolidBrush(Color.Black);
+            //用于画X轴点刻度的小紧头
+            Brush brush2 = new SolidBrush(Color.FromArgb(231, 166, 160));
+
+            Pen p = new Pen(Color.Black, 2);
+            
+            if (time != null && sProperty != null && sProperty.iniOK)
+            {
+
+                // xychangeflg guards against drawing data that has not yet been mapped to pixel
+                // coordinates; the frame and axes are still shown.
+                if (time.ListSelectValuePoints == null || time.ListSelectValuePoints.Count < 1 ||
+                    !time.xychangeflg)
+                {
+                    profilePicture.Refresh();
+                    return;
+                }
+
+                int commit = 0;
+                int commit2 = 0;
+                //绘制横坐标
+
+
+                for (int i=0; i < time.ListSelectValuePoints.Count; i++)
+                {
+                    // The label is the two-digit year, month, a line break, then day and hour, for
+                    // example 2015-07-03 08h gives "15年7月" over "3日8时".
+                    String ss = Convert.ToString(((JWPointLT)time.ListSelectValuePoints[i]).time.Year.ToString().Substring(2, 2) + "年" + ((JWPointLT)time.ListSelectValuePoints[i]).time.Month + "月\n" + ((JWPointLT)time.ListSelectValuePoints[i]).time.Day + "日" + ((JWPointLT)time.ListSelectValuePoints[i]).time.Hour + "时");
+                    SizeF size2 = grap.MeasureString(ss, new System.Drawing.Font("宋体", (float)9, System.Drawing.FontStyle.Regular));
+                    if (i == 0)
+                    {
+                        grap.DrawLine(p, ((JWPointLT)time.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 2, ((JWPointLT)time.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 10);
+                    }
+                    else
+                    {
+                        // A tick mark is drawn only when this point lies more than 40 pixels from
+                        // the last point that got a tick, so dense time steps do not crowd the
+                        // axis. commit holds the index of that last ticked point.
+                        if (SectionGeometry.PointLengh(((JWPointLT)time.ListSelectValuePoints[i]).X, ((JWPointLT)time.ListSelectValuePoints[i]).Y, ((JWPointLT)time.ListSelectValuePoints[commit]).X, ((JWPointLT)time.ListSelectValuePoints[commit]).Y) > 40)
+                        {
+                            grap.DrawLine(p, ((JWPointLT)time.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 2, ((JWPointLT)time.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 10);
+                            commit = i;
+                        }
+                    }
+
+                    Matrix matrix = new Matrix();
+                    // Each time label is drawn in a coordinate system whose origin is this point's
+                    // X, 5 pixels below the frame, so the fixed offset (-25, 5) places the text
+                    // just under the tick.
+                    matrix.Translate(((JWPointLT)time.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 5);
+                    grap.Transform = matrix;
+
+                    if (i == 0)
+                    {
+                        grap.DrawString(ss, sProperty.字体字号, brush, -25, 5 );
+                    }
+                    else
+                    {
+                        // Labels are thinned the same way as ticks, but commit2 is tracked
+                        // separately so a label's spacing is measured from the last labelled
+                        // point, not from the last tick.
+                        if (SectionGeometry.PointLengh(((JWPointLT)time.ListSelectValuePoints[i]).X, ((JWPointLT)time.ListSelectValuePoints[i]).Y, ((JWPointLT)time.ListSelectValuePoints[commit2]).X, ((JWPointLT)time.ListSelectValuePoints[commit2]).Y) > 40)
+                        {
+                            grap.DrawString(ss, sProperty.字体字号, brush, -25, 5);
+                            commit2 = i;
+                        }
+                    
+                    }
+                    // Undoes the translation applied above so the next label starts from an
+                    // untranslated transform; the matrix is disposed only after grap.Transform has
+                    // taken its values.
+                    matrix.Translate(-((JWPointLT)time.ListSelectValuePoints[i]).X, -(XOYR.Y + XOYR.Height + 5));
+                    grap.Transform = matrix;
+                    matrix.Dispose();
+
+                }//for结束
+                //绘制值域，按照范围，梯度，颜色值域填充，连接算法，矩阵等值线算法
+                 //要求转换后的矩阵完好
+               
+                isoline.property = sProperty;
+                isoline.isoLineLT(grap, time.ListSelectValuePoints, time.xju, time.yju, time.numMin, time.numMax, Co.AColor);
+
+                //设置绘制点
+                if (sProperty.点显示)
+                {
+                    Pen pp = new Pen(sProperty.点画笔颜色, 2);
+                    Circle.DrawCircle(grap, pp, time.ListSelectValuePoints, 2);
+                }
+
+      
+            }//ListPoint
+            profilePicture.Refresh();
+            colorLegend1.Refresh();
+        
+           
+        }
+        public RectangleF initRectangle()
+        {
+            // The plot area leaves 100 pixels on the left for the longitude and latitude labels,
+            // 50 on top for the title, and 40 on the right. The 140 taken from the height covers
+            // the title and the two-line time labels below.
+            XOYR = new RectangleF(100, 50, profilePicture.Width - 140, profilePicture.Height - 140);
+            // X runs over the plot width in pixels, so kx is 1 whenever the frame is current.
+            XMax = XOYR.Width;
+            XMin = 0;
+            return XOYR;
+        }
+
+        //实例化指示剖面值域和进度iniOK
+        public LevelTimeProperty sProperty;
+        //所有历史文件
+        private LevelTimeSection time;
+        /// <summary>
+        /// 绘剖面外框和剖面范围坐标值
+        /// </summary>
+        /// <param name="grap">绘图</param>
+        public void drawCoordinateFont(System.Drawing.Graphics grap)
+        {
+            
+           
+            Pen ptmp = new Pen(Color.Black);
+            //通过确定串的长度进而设置字号大小
+            System.Drawing.RectangleF r1 = new System.Drawing.RectangleF(0, 0,profilePicture.Width, 30);
+            if (sProperty != null && sProperty.标题显示)
+            {
+
+                string str1 = "", str2 = "";
+                if (time != null && sProperty != null && sProperty.iniOK)
+                {
+                    if (time.ListSelectValuePoints != null && time.ListSelectValuePoints.Count >= 1)
+                    {
+                        //标题从文件名中获取
+                        string tmp = filePathName.Substring(0, filePathName.LastIndexOf('\\'));
+                        str1 = tmp.Substring(tmp.LastIndexOf('\\') + 1, tmp.Length - tmp.LastIndexOf('\\') - 1);
+                        tmp = tmp.Substring(0, tmp.LastIndexOf('\\'));
+                        str2 = tmp.Substring(tmp.LastIndexOf('\\') + 1, tmp.Length - tmp.LastIndexOf('\\') - 1);
+                    }
+                }
+                String str ="要素" + str2 + "  高度" + str1;
+                Title.DrawCaption(grap, r1, str, ptmp, 3);
+
+                //绘X轴单位              
+                r1 = new System.Drawing.RectangleF(0, profilePicture.Height - 50, profilePicture.Width, 30);           
+                Title.DrawCaption(grap, r1, "时间", ptmp, 1);
+                RectangleF rectYTmp = new RectangleF(10, 0, 20, profilePicture.Height);
+                //绘Y轴单位
+                float s1 = (float)(r1.Width * 0.4);
+                float s2 = (float)(r1.Width * 0.4);
+                if (s1 > r1.Height * 0.2) s1 = (float)(r1.Height * 0.2);
+                if (s2 > r1.Height * 0.4) s2 = (float)(r1.Height * 0.4);
+                if (s1 < 8) s1 = 8;
+                if (s2 < 8) s2 = 8;
+
+                CS_DrawString.DrawStringR(grap, "坐标", new System.Drawing.Font("黑体", s2), new SolidBrush(ptmp.Color), new PointF((float)(rectYTmp.X + rectYTmp.Width * 0.5), (float)(rectYTmp.Y + rectYTmp.Height * 0.5)), 270);
+           
+            }
+           
+            if (time != null && time.ListSelectValuePoints != null  && time.ListSelectValuePoints.Count >= 1
+                 && time.ListFileValues != null && time.ListFileValues.Count >=1)
+            {
+                 PointF s = new PointF(((JWPointLT)time.ListSelectValuePoints[0]).Lon, ((JWPointLT)time.ListSelectValuePoints[0]).Lat);  //起始点
+                 PointF e = new PointF(((JWPointLT)time.ListSelectValuePoints[time.ListSelectValuePoints.Count-1]).Lon, ((JWPointLT)time.ListSelectValuePoints[time.ListSelectValuePoints.Count-1]).Lat);  //显示坐标点
+               if (e != s && setSEflg)
+               {
+                   YMax = 0;
+                     // The Y range runs from 0 at the top to the great-circle-free straight
+                     // distance between the end points at the bottom, so ky comes out positive
+                     // from a flipped subtraction.
+                     YMin = (float)SectionGeometry.PointLengh(e.X, e.Y, s.X,s.Y);
+                     
+                     // A zero-width X range or coincident end points would make kx or ky divide by
+                     // zero, so the axes are not labelled.
+                     if (XMax - XMin == 0 || YMax - YMin == 0)
+                     {
+                         //数据太少不足以划平面图
+                         return;
+                     }
+                     kx = (float)(XOYR.Width / (XMax - XMin));
+                     ky = (float)(XOYR.Height / (YMin - YMax));
+
+                     PointF o = new PointF(XOYR.X, XOYR.Y + XOYR.Height);
+                     Pen pp = new Pen(Color.Black, 1);
+                    //坐标轴显示个数，且已经求出来，这个数目不可改变
+                     PY = new string[8];  //纵坐标值测值
+                     // Eight labels split the start-to-end line into seven equal steps. Label 0 is
+                     // the start point and label 7 is the end point, each rounded to one decimal.
+                     for (int i = 0; i < 8; i++)
+                     {
+                         //经度
+                         float tmpY = s.X - (s.X - e.X) * i / 7;
+                         //纬度
+                         float tmpY2 = s.Y - (s.Y - e.Y) * i / 7;
+                         //y坐标
+                         PY[i] = "经" + ((float)Math.Round((float)tmpY, 1)).ToString() + "\n纬" + ((float)Math.Round((float)tmpY2, 1)).ToString();
+                     }
+                     // Label t sits at XOYR.Y + t*Height/7, so the first label is on the top edge
+                     // and the last on the bottom edge, matching the seven intervals above.
+                     float dh = (float)(XOYR.Height / 7);
+                     for (int t = 0; t < 8; t++)
+                     {
+                         //左侧刻度点
+                         PointF o1 = new PointF(XOYR.X, XOYR.Y + dh*t);
+                         //右侧刻度点
+                         PointF o2 = new PointF(XOYR.X + XOYR.Width, XOYR.Y + dh * t);
+                         string strYu = PY[t];
+                         SizeF s5 = grap.MeasureString(strYu, new System.Drawing.Font("宋体", (float)9, System.Drawing.FontStyle.Regular));
+                         grap.DrawString(strYu, new System.Drawing.Font("宋体", (float)9, System.Drawing.FontStyle.Regular), System.Drawing.Brushes.Black, o1.X - 50, o1.Y - 15);
+                         //横线
+                         grap.DrawLine(pp, o1.X - 4, o1.Y, o1.X + 4, o1.Y);
+                         grap.DrawLine(pp, o2.X - 4, o2.Y, o2.X + 4, o2.Y);
+                     
+                     }//for
+                 }
+             }
+        }//drawCoordinateFont 结束
+
+        /// <summary>
+        /// 绘剖面外框和剖面范围坐标值
+        /// </summary>
+        /// <param name="grap">绘图</param>
+        public void drawFrame(Graphics grap)
+        {
+            Pen p = new Pen(Color.Black);
+            //外矩形
+            grap.DrawRectangle(p, XOYR.X - 2, XOYR.Y - 2, XOYR.Width + 4, XOYR.Height + 4);
+            //内矩形
+            grap.DrawRectangle(p, XOYR.X, XOYR.Y, XOYR.Width , XOYR.Height);
+            grap.DrawRectangle(p, 2,2, profilePicture.Width -4, profilePicture.Height-4);
+        }
+        
+
+        //获得剖面外框矩形和坐标的原点、起点和终点的坐标
+        public RectangleF XOYR;
+        public PointF O;
+        protected float kx, ky;
+        //Y坐标标注
+        private String[] PY;//Y
+        //获得当前的剖面数值
+        private float YMax, YMin, XMax, XMin;
+        private PointF firstPoint;
+        private PointF secondPoint;
+        /// <summary>
+        /// 数据文件的初始化
+        /// </summary>
+        /// <param name="filepathname">参照数据文件名</param>
+        public void init(string filepathname)
+        {
+            if (time != null)
+            {
+                ((IDisposable)time).Dispose();
+                time = null;
+            }
+            time = new LevelTimeSection();
+            filePathName = filepathname;
+        }
+
+        /// <summary>
+        /// 加载ini配置文件，并进行初始化配置
+        /// </summary>
+        private void propertyIni()
+        {
+            string strPath = Application.StartupPath + "\\modual\\contour";
+            if (File.Exists(strPath + "\\leveltimesection.ini"))
+            {
+                if (!IniIO.getIni(strPath + "\\leveltimesection.ini", sProperty))
+                {
+                    MessageBox.Show("水平时间剖面的配置文件损坏！");
+                    return;
+                }
+
+                sProperty.iniOK = true;
+                getColorList();
+            }
+            else
+            {
+                MessageBox.Show("水平时间剖面的配置文件不存在，无法初始化系统");
+                return;
+            }
+       
+        }
+        public void setLocation(PointF startP, PointF endP)
+        {
+            Start = startP;
+            End = endP;
+        }
+   
+
+        //绘色标条
+          
+        public void drawColorBar()
+        {
+            //event.color的绘制值
+            if (cB == null) return;
+            cB.Width = colorLegend1.Width;
+            cB.Height = colorLegend1.Height;
+            Bitmap map = new Bitmap(cB.Width, cB.Height);
+            Graphics tGra = System.Drawing.Graphics.FromImage(map);
+            tGra.SmoothingMode = SmoothingMode.HighQuality;
+           
+      
+            if (time == null || sProperty == null || !sProperty.iniOK ||
+                 time.ListSelectValuePoints == null || time.ListSelectValuePoints.Count < 1)
+            {
+                cB.colorBarBitmap = null;
+                colorLegend1.Refresh();
+                return;
+            }
+
+
+            // With fewer than one contour line there are no colour grades to draw, so the previous
+            // legend bitmap is left in place.
+            if (sProperty.等值线的线数 < 1) return;
+            float minValue = time.numMin;
+            float maxValue = time.numMax;
+
+           int minKind = 0;
+           int step = sProperty.等值线的线数 - 3;
+
+           int kind = sProperty.等值线的线数;
+ 
+            // The palette must hold exactly step + 3 colours, which equals 等值线的线数; with any other
+            // count the legend is cleared instead of being drawn with mismatched colours.
+            if (Co == null || Co.AColor == null || Co.AColor.Count != (step - minKind + 3) || cB == null)
+            {
+                cB.colorBarBitmap = null;
+                colorLegend1.Refresh();
+                return;
+            }
+            // The 30 pixels left over give a 15-pixel margin on each side. For a 588-pixel legend
+            // with 13 lines, each swatch is (588-30)/16 = 34 pixels wide.
+            int rectWidth = (cB.Width - 30) / (kind + 3);
+          
+   
+            Font f = new Font("Times new Roman", 9);
+            float stepInfo = (maxValue - minValue) / (kind + 3);
+            Brush brushN = new System.Drawing.SolidBrush(Color.Wheat);
+            tGra.FillRectangle(brushN, new Rectangle(0, 0, cB.Width - 1, cB.Height - 1));
+            for (int i = minKind; i < step + 3; ++i)
+            {
+
+               brushN = new System.Drawing.SolidBrush((Color)Co.AColor[i - minKind]);
+               tGra.FillRectangle(brushN, new Rectangle(15 + (i - minKind) * rectWidth, 2, rectWidth, 13));
+              
+               // Only every fourth swatch gets a value label. The value is minValue +
+               // (max-min)*i/kind, so with min 0, max 26 and kind 13, swatch 4 is labelled 8.
+               if (i % 4 == 0)
+               {
+                   tGra.DrawString(Math.Round((double)(minValue + (maxValue - minValue) * i / kind), 1).ToString(), f, Brushes.Black, new PointF(5 + (i - minKind) * rectWidth, 13));
+               }
+            }
+            tGra.Dispose();
+            cB.colorBarBitmap = map;
+            map = null;
+            cB.Invalidate();
+            cB.BringToFront();
+            colorLegend1.Refresh();
+        }
+        public void getColorList()
+        {
+            string strPath = System.Windows.Forms.Application.StartupPath;
+            if (System.IO.File.Exists(strPath + "\\" + "M3_Color.xml") && sProperty != null)
+            {
+                CWtColor.LoadFromXml(strPath + "\\" + "M3_Color.xml");
+
+            }
+            else
+            {
+                System.Windows.Forms.MessageBox.Show("颜色配置文件不存在");
+            }
+        }
+        private CColorList Co;
+        private ColorLegend cB;
+        private int sum;
+        //色标模式
+        public void getColor()
+        {
+            Co = null;
+            Co = new CColorList();
+            int m = 0;
+            if (sProperty != null)
+            {
+                switch (sProperty.配色方案)
+                {
+                    case "红_绿_蓝":
+                        {
+                            m = 0;
+                        }
+                        break;
+                    case "Grids颜色":
+                        {
+                            m = 1;
+                        }
+                        break;
+                    case "浅红_深红":
+                        {
+                            m = 2;
+                        }
+                        break;
+                    case "浅蓝_深蓝":
+                        {
+                            m = 3;
+                        }
+                        break;
+                    case "红_蓝":
+                        {
+                            m = 4;
+                        }
+                        break;
+                    default:
+                        break;
+                }
+                Co = CWtColor.GetColorListFromNo(m);
+                // The contour line count becomes the number of colour grades, which the legend
+                // check above relies on.
+                Co.SumGrade = sProperty.等值线的线数;
+            }
+        }
+        private int getHour(ComboBox comboBox)
+        {
+
+            return comboBox.SelectedIndex;
+        }
+        public void setSE(PointF start, PointF end)
+        {
+            Start = start;
+            End = end;
+           setSEflg = true;
+        }
+       
+        public void setPath(string path)
+        {
+            filePathName = path;
+        }
+
+        private void colorLegend1_Resize(object sender, EventArgs e)
+        {
+            drawColorBar();
+
+        }
+
+        //代理事件
+        private void propertyGrid1_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
+        {
+
+            string strPath = "";
+            if (time != null && sProperty != null && sProperty.iniOK)
+            {
+                // Changing the time span or interval needs a fresh section object and a full
+                // re-read, because the set of files differs. Other edits only redraw.
+                if (e.ChangedItem.Label.ToString() == "向前时间" || e.ChangedItem.Label.ToString() == "向后时间" || e.ChangedItem.Label.ToString() == "时间间隔")
+                {
+                    if (time != null)
+                    {
+                        ((IDisposable)time).Dispose();
+                        time = null;
+                    }
+                    time = new LevelTimeSection();
+                    readFile();
+                    prepareData();
+                }
+                if (e.ChangedItem.Label.ToString() == "等值线的线数")
+                {
+                    // Fewer than 13 contour lines is not accepted; the value is forced back up to
+                    // 13 before the colours are reloaded.
+                    if (sProperty.等值线的线数 >= 13)
+                    {
+                    }
+                    else
+                    {
+                        sProperty.等值线的线数 = 13;
+                    }
+                    //读颜色文件
+                    getColorList();
+                }
+                
+                drawProfile();
+            }
+           else
+            {
+                //结构型属性发生变化还是要做判断
+                drawProfile();
+            }
+        }
+
+        private void button2_Click_1(object sender, EventArgs e)
+        {
+            SaveFileDialog sFileDialog = new SaveFileDialog();
+            sFileDialog.Filter = "WMF文件(*.WMF)|*.WMF|PNG文件(*.PNG)|*.Png|GIF文件(*.gif)|*.gif|BMP文件(*.BMP)|*.bmp|JPEG文件(*.JPEG;*.JPG)|*.JPEG;*.JPG";
+            if (sFileDialog.ShowDialog() == DialogResult.OK)
+            {
+                Graphics g = null;
+                Graphics Graf = profilePicture.CreateGraphics();
+                IntPtr hDC = Graf.GetHdc();
+                //创建图元文件
+                Metafile metafile = null;
+
+                try
+                {
+                    // The metafile takes its reference resolution from the picture box's device
+                    // context. That DC must be released after drawing, which happens here only on
+                    // the success path.
+                    metafile = new Metafile(sFileDialog.FileName, hDC);
+                    g = Graphics.FromImage(metafile);
+                    g.SmoothingMode = SmoothingMode.HighQuality;
+                    // The picture is redrawn into the metafile, not copied from the bitmap, so the
+                    // exported file holds vector shapes. Whatever extension is chosen, the output
+                    // is a metafile.
+                    drawUpProfile(g);
+                    metafile.Dispose();
+                    g.Dispose();
+                    Graf.ReleaseHdc(hDC);
+                }
+                catch
+                {
+                    if (!GlobalRes.noMessageBox)
+                    MessageBox.Show("无法创建矢量图！");
+                    // A failed export clears GlobalRes.saveWMF so other code can see that the
+                    // vector save did not happen.
+                    GlobalRes.saveWMF = false;
+                    return;
+                }
+            }
+
+        }
+
+        private void setinibutton_Click(object sender, EventArgs e)
+        {
+            string strPath = Application.StartupPath + "\\modual\\contour";
+            if (File.Exists(strPath + "\\leveltimesection.ini") && sProperty != null && sProperty.iniOK)
+            {
+                if (IniIO.setIni(strPath + "\\leveltimesection.ini", sProperty ))
+                {
+                    MessageBox.Show("成功写入配置文件！");
+                    return;
+                }
+                else
+                {
+                    MessageBox.Show("写入配置文件出错!");
+                    return;
+                }
+            }
+            else
+            {
+                MessageBox.Show("写入配置文件出错!");
+                return;
+            }
+        }
+        private void LevelTimeProfile_Load(object sender, EventArgs e)
+        {
+            g.Clear(Color.White);
+            if (sProperty != null && sProperty.iniOK)
+            {
+                propertyGrid1.SelectedObject = sProperty;
+            }
+            
+            initRectangle();
+           
+            drawProfile();
+        }
+
+        private void profilePicture_Resize(object sender, EventArgs e)
+        {
+            g.Clear(Color.White);
+            initRectangle();
+            if (time != null && sProperty != null && sProperty.iniOK)
+            {
+                time.xyChange(XOYR);
+                drawUpProfile(g);
+            }
+            else
+            {
+                drawCoordinateFont(g);
+                drawFrame(g);
+            }
+            profilePicture.Refresh();
+            colorLegend1.Refresh();
+        }
+        public string getFileName()
+        {
+            return filePathName;
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+
+            base.Dispose(disposing);
+
+            // time is disposed after the base form, and whether or not disposing is true.
+            if (time != null)
+            {
+                ((IDisposable)time).Dispose();
+            }
+        }
+
+        private ColorLegend colorLegend1;
+        private System.Windows.Forms.SplitContainer splitContainer8;
+        private System.Windows.Forms.PictureBox profilePicture;
+        private System.Windows.Forms.SplitContainer splitContainer1;
+        private System.Windows.Forms.SplitContainer splitContainer2;
+        private System.Windows.Forms.PropertyGrid propertyGrid1;
+        private System.Windows.Forms.Button button2;
+        private System.Windows.Forms.Button setinibutton;
+
+        private void InitializeComponent()
+        {
+            this.splitContainer8 = new System.Windows.Forms.SplitContainer();
+            this.profilePicture = new System.Windows.Forms.PictureBox();
+            this.colorLegend1 = new ColorLegend();
+            this.splitContainer1 = new System.Windows.Forms.SplitContainer();
+            this.splitContainer2 = new System.Windows.Forms.SplitContainer();
+            this.propertyGrid1 = new System.Windows.Forms.PropertyGrid();
+            this.button2 = new System.Windows.Forms.Button();
+            this.setinibutton = new System.Windows.Forms.Button();
+            this.splitContainer8.Panel1.SuspendLayout();
+            this.splitContainer8.Panel2.SuspendLayout();
+            this.splitContainer8.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.profilePicture)).BeginInit();
+            this.splitContainer1.Panel1.SuspendLayout();
+            this.splitContainer1.Panel2.SuspendLayout();
+            this.splitContainer1.SuspendLayout();
+            this.splitContainer2.Panel1.SuspendLayout();
+            this.splitContainer2.Panel2.SuspendLayout();
+            this.splitContainer2.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // splitContainer8
+            // 
+            this.splitContainer8.BackColor = System.Drawing.Color.White;
+            this.splitContainer8.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitContainer8.FixedPanel = System.Windows.Forms.FixedPanel.Panel2;
+            this.splitContainer8.Location = new System.Drawing.Point(0, 0);
+            this.splitContainer8.Name = "splitContainer8";
+            this.splitContainer8.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer8.Panel1.Controls.Add(this.profilePicture);
+            this.splitContainer8.Panel2.Controls.Add(this.colorLegend1);
+            this.splitContainer8.Size = new System.Drawing.Size(588, 466);
+            this.splitContainer8.SplitterDistance = 440;
+            this.splitContainer8.SplitterWidth = 1;
+            this.splitContainer8.TabIndex = 0;
+            // 
+            // profilePicture
+            // 
+            this.profilePicture.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.profilePicture.Location = new System.Drawing.Point(0, 0);
+            this.profilePicture.Name = "profilePicture";
+            this.profilePicture.Size = new System.Drawing.Size(588, 440);
+            this.profilePicture.TabIndex = 42;
+            this.profilePicture.TabStop = false;
+            this.profilePicture.Resize += new System.EventHandler(this.profilePicture_Resize);
+            // 
+            // colorLegend1
+            // 
+            this.colorLegend1.BackColor = System.Drawing.Color.White;
+            this.colorLegend1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.colorLegend1.Location = new System.Drawing.Point(0, 0);
+            this.colorLegend1.Name = "colorLegend1";
+            this.colorLegend1.Size = new System.Drawing.Size(588, 25);
+            this.colorLegend1.TabIndex = 0;
+            this.colorLegend1.Resize += new System.EventHandler(this.colorLegend1_Resize);
+            // 
+            // splitContainer1
+            // 
+            this.splitContainer1.BackColor = System.Drawing.SystemColors.InactiveCaptionText;
+            this.splitContainer1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitContainer1.FixedPanel = System.Windows.Forms.FixedPanel.Panel2;
+            this.splitContainer1.Location = new System.Drawing.Point(0, 0);
+            this.splitContainer1.Name = "splitContainer1";
+            this.splitContainer1.Panel1.Controls.Add(this.splitContainer8);
+            this.splitContainer1.Panel2.Controls.Add(this.splitContainer2);
+            this.splitContainer1.Size = new System.Drawing.Size(742, 466);
+            this.splitContainer1.SplitterDistance = 588;
+            this.splitContainer1.SplitterWidth = 10;
+            this.splitContainer1.TabIndex = 2;
+            // 
+            // splitContainer2
+            // 
+            this.splitContainer2.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.splitContainer2.FixedPanel = System.Windows.Forms.FixedPanel.Panel2;
+            this.splitContainer2.Location = new System.Drawing.Point(0, 0);
+            this.splitContainer2.Name = "splitContainer2";
+            this.splitContainer2.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.splitContainer2.Panel1.Controls.Add(this.propertyGrid1);
+            this.splitContainer2.Panel2.Controls.Add(this.button2);
+            this.splitContainer2.Panel2.Controls.Add(this.setinibutton);
+            this.splitContainer2.Size = new System.Drawing.Size(144, 466);
+            this.splitContainer2.SplitterDistance = 413;
+            this.splitContainer2.TabIndex = 39;
+            // 
+            // propertyGrid1
+            // 
+            this.propertyGrid1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.propertyGrid1.Location = new System.Drawing.Point(0, 0);
+            this.propertyGrid1.Name = "propertyGrid1";
+            this.propertyGrid1.Size = new System.Drawing.Size(144, 413);
+            this.propertyGrid1.TabIndex = 0;
+            this.propertyGrid1.PropertyValueChanged += new System.Windows.Forms.PropertyValueChangedEventHandler(this.propertyGrid1_PropertyValueChanged);
+            // 
+            // button2
+            // 
+            this.button2.Location = new System.Drawing.Point(8, 14);
+            this.button2.Name = "button2";
+            this.button2.Size = new System.Drawing.Size(37, 23);
+            this.button2.TabIndex = 7;
+            this.button2.Text = "存图";
+            this.button2.UseVisualStyleBackColor = true;
+            this.button2.Click += new System.EventHandler(this.button2_Click_1);
+            // 
+            // setinibutton
+            // 
+            this.setinibutton.Location = new System.Drawing.Point(52, 14);
+            this.setinibutton.Name = "setinibutton";
+            this.setinibutton.Size = new System.Drawing.Size(87, 23);
+            this.setinibutton.TabIndex = 6;
+            this.setinibutton.Text = "写入配置文件";
+            this.setinibutton.UseVisualStyleBackColor = true;
+            this.setinibutton.Click += new System.EventHandler(this.setinibutton_Click);
+            // 
+            // LevelTimeProfile
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(742, 466);
+            this.Controls.Add(this.splitContainer1);
+            this.Name = "LevelTimeProfile";
+            this.Text = "数值分析文件水平时间剖面图";
+            this.Load += new System.EventHandler(this.LevelTimeProfile_Load);
+            this.splitContainer8.Panel1.ResumeLayout(false);
+            this.splitContainer8.Panel2.ResumeLayout(false);
+            this.splitContainer8.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.profilePicture)).EndInit();
+            this.splitContainer1.Panel1.ResumeLayout(false);
+            this.splitContainer1.Panel2.ResumeLayout(false);
+            this.splitContainer1.ResumeLayout(false);
+            this.splitContainer2.Panel1.ResumeLayout(false);
+            this.splitContainer2.Panel2.ResumeLayout(false);
+            this.splitContainer2.ResumeLayout(false);
+            this.ResumeLayout(false);
+
+        }
+    }
+}
