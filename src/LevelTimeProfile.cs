@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using System.IO;
 
 
-using renvofen.micaps3;
+using nmc.micaps3;
 
 
 namespace NumSection

@@ -737,8 +737,8 @@ namespace NumSection
 
             float startX = startP.X;     // 将输入起点终点的坐标进行调整，调整为含有数据点的范围
             float endX = endP.X;
-            int LonNum = layerP.LonNum;
-            int LatNum = layerP.LatNum;
+            int LonNum = (int)layerP.LonNum;
+            int LatNum = (int)layerP.LatNum;
             // These fields are overwritten with layer 0's grid, and later interpolation reads
             // them.
             LonDistance = layerP.LonDistance;
@@ -822,8 +822,8 @@ namespace NumSection
             // startY is the lower end of the line, because latitude is walked upward here.
             float startY = endP.Y;     // 将输入起点终点的坐标进行调整，调整为含有数据点的范围
             float endY = startP.Y;
-            int LonNum = layerP.LonNum;
-            int LatNum = layerP.LatNum;
+            int LonNum = (int)layerP.LonNum;
+            int LatNum = (int)layerP.LatNum;
             LonDistance = layerP.LonDistance;
             LatDistance = layerP.LatDistance;
             float startLon = layerP.StartLon;
@@ -894,8 +894,8 @@ namespace NumSection
 
             float startX = startP.X;     // 将输入起点终点的坐标进行调整，调整为含有数据点的范围
             float endX = endP.X;
-            int LonNum = layerP.LonNum;
-            int LatNum = layerP.LatNum;
+            int LonNum = (int)layerP.LonNum;
+            int LatNum = (int)layerP.LatNum;
             LonDistance = layerP.LonDistance;
             LatDistance = layerP.LatDistance;
             float startLon = layerP.StartLon;
@@ -967,8 +967,8 @@ namespace NumSection
 
             float startY = startP.Y;     // 将输入起点终点的坐标进行调整，调整为含有数据点的范围
             float endY = endP.Y;
-            int LonNum = layerP.LonNum;
-            int LatNum = layerP.LatNum;
+            int LonNum = (int)layerP.LonNum;
+            int LatNum = (int)layerP.LatNum;
             LonDistance = layerP.LonDistance;
             LatDistance = layerP.LatDistance;
             float startLon = layerP.StartLon;
@@ -1039,8 +1039,8 @@ namespace NumSection
 
             float startY = startP.Y;     // 将输入起点终点的坐标进行调整，调整为含有数据点的范围
             float endY = endP.Y;
-            int LonNum = layerP.LonNum;
-            int LatNum = layerP.LatNum;
+            int LonNum = (int)layerP.LonNum;
+            int LatNum = (int)layerP.LatNum;
             LonDistance = layerP.LonDistance;
             LatDistance = layerP.LatDistance;
             float startLon = layerP.StartLon;
@@ -1097,8 +1097,8 @@ namespace NumSection
 
             float startX = startP.X;     // 将输入起点终点的坐标进行调整，调整为含有数据点的范围
             float endX = endP.X;
-            int LonNum = layerP.LonNum;
-            int LatNum = layerP.LatNum;
+            int LonNum = (int)layerP.LonNum;
+            int LatNum = (int)layerP.LatNum;
             LonDistance = layerP.LonDistance;
             LatDistance = layerP.LatDistance;
             float startLon = layerP.StartLon;

@@ -1,0 +1,33 @@
+using System.Collections;
+using NumSection;
+using Xunit;
+
+public class GridReadTests
+{
+    [Fact]
+    public void LoadFileGivesHeaderGridAndKeepsPointsInsideBox()
+    {
+        string path = GridFiles.Write(GridFiles.NewRoot(), "T", "850", "23061508.024", 100, 36, 9, 9, (lon, lat) => lon + lat);
+        NumSingleFileStruct ns = new NumSingleFileStruct();
+        ns.FileName = path;
+
+        Assert.True(ns.LoadFile(101, 30, 103, 33));
+
+        Assert.Equal(9, ns.LonNumValue);
+        Assert.Equal(9, ns.LatNumValue);
+        Assert.Equal(1, ns.LonDistanceValue);
+        Assert.Equal(1, ns.LatDistanceValue);
+        Assert.Equal(100, ns.MinLonValue);
+        Assert.Equal(108, ns.MaxLonValue);
+        Assert.Equal(28, ns.MinLatValue);
+        Assert.Equal(36, ns.MaxLatValue);
+        Assert.Equal(850, ns.layerHeight);
+        Assert.Equal(new System.DateTime(2023, 6, 16, 8, 0, 0), ns.time);
+        Assert.Equal(12, ns.ListValueData.Count);
+        foreach (JWPoint p in ns.ListValueData)
+        {
+            Assert.InRange(p.Lon, 101, 103);
+            Assert.InRange(p.Lat, 30, 33);
+        }
+    }
+}
