@@ -161,8 +161,7 @@ namespace NumSection
                 // kept or not, so it stays aligned with the file layout.
                 for (float lat = MaxLat; lat >= MinLat; lat -= LatDistance)
                 {
-                    // With a strict < the column at MaxLon is never visited.
-                    for (float lon = MinLon; lon < MaxLon; lon += LonDistance)
+                    for (float lon = MinLon; lon <= MaxLon; lon += LonDistance)
                     {
                         // Only points inside the requested box, with an index below the value
                         // count, are kept.
@@ -225,7 +224,7 @@ namespace NumSection
                 // to make any pass.
                 for (float lat = MinLat; lat >= MaxLat; lat -= LatDistance)
                 {
-                    for (float lon = MinLon; lon < MaxLon; lon += LonDistance)
+                    for (float lon = MinLon; lon <= MaxLon; lon += LonDistance)
                     {
                         if (index < *dllArray)
                         {
@@ -280,7 +279,7 @@ namespace NumSection
                 int index = 11;
                 for (float lat = MaxLat; lat >= MinLat; lat -= LatDistance)
                 {
-                    for (float lon = MinLon; lon < MaxLon; lon += LonDistance)
+                    for (float lon = MinLon; lon <= MaxLon; lon += LonDistance)
                     {
                         if (lat >= sStartLat && lat <= sEndLat && lon >= sStartLon && lon <= sEndLon && index < *dllArray)
                         {
@@ -330,7 +329,7 @@ namespace NumSection
                 int index = 11;
                 for (float lat = MinLat; lat >= MaxLat; lat -= LatDistance)
                 {
-                    for (float lon = MinLon; lon < MaxLon; lon += LonDistance)
+                    for (float lon = MinLon; lon <= MaxLon; lon += LonDistance)
                     {
                         if (index < *dllArray)
                         {

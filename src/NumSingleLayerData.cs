@@ -55,7 +55,7 @@ namespace NumSection
                 string[] FilePaths = Directory.GetFiles(sFilePath);
                 for (int i = 0; i < FilePaths.Length; ++i)
                 {
-                    FilePath = FilePaths[i];
+                    FilePath = FilePaths[i].Replace('/', '\\');
                     // Results add onto the existing lists, so a second call stores duplicate
                     // entries.
                     ListPathFileName.Add(FilePath);

@@ -34,7 +34,7 @@ namespace NumSection
                     string Dir;
                     int DirValue;
 
-                    Dir = Dirs[i];
+                    Dir = Dirs[i].Replace('/', '\\');
                     Dir = Dir.Substring(Dir.LastIndexOf("\\") + 1, Dir.Length - Dir.LastIndexOf("\\") - 1);
                     if (Dir != "9999")
                     {

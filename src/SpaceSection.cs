@@ -803,10 +803,10 @@ namespace NumSection
                     tempEndPoint = ((LayerJWPoints)ListValue[i]).getPoint(pointTempEnd.X, pointTempEnd.Y);
                     if (tempStartPoint != null && tempEndPoint != null)
                     {
-                        // Each neighbour's value is weighted by the point's distance from it,
-                        // measured in grid steps. The height and time are taken from the lower
-                        // neighbour.
-                        sum = (float)(Math.Abs((((PointF)ListPoints[j]).Y - tempStartPoint.Lat) / LatDistance) * tempStartPoint.Value + Math.Abs((((PointF)ListPoints[j]).Y - tempEndPoint.Lat) / LatDistance) * tempEndPoint.Value);
+                        // Linear interpolation: each neighbour's value is weighted by the point's
+                        // distance from the other neighbour, measured in grid steps. The height
+                        // and time are taken from the lower neighbour.
+                        sum = (float)(Math.Abs((((PointF)ListPoints[j]).Y - tempEndPoint.Lat) / LatDistance) * tempStartPoint.Value + Math.Abs((((PointF)ListPoints[j]).Y - tempStartPoint.Lat) / LatDistance) * tempEndPoint.Value);
                         point = new JWPoint(((PointF)ListPoints[j]).X, ((PointF)ListPoints[j]).Y, tempStartPoint.height, tempStartPoint.time, sum);
                         ListSelectValuePoints.Add(point);
                     }
@@ -863,9 +863,9 @@ namespace NumSection
                     tempEndPoint = ((LayerJWPoints)ListValue[i]).getPoint(pointTempEnd.X, pointTempEnd.Y);
                     if (tempStartPoint != null && tempEndPoint != null)
                     {
-                        // The weights are the distances to each column in grid steps, as in the
-                        // latitude case.
-                        sum = (float)(Math.Abs((((PointF)ListPoints[j]).X - tempStartPoint.Lon) / LonDistance) * tempStartPoint.Value + Math.Abs((((PointF)ListPoints[j]).X - tempEndPoint.Lon) / LonDistance) * tempEndPoint.Value);
+                        // The weights are the distances to the other column in grid steps, as in
+                        // the latitude case.
+                        sum = (float)(Math.Abs((((PointF)ListPoints[j]).X - tempEndPoint.Lon) / LonDistance) * tempStartPoint.Value + Math.Abs((((PointF)ListPoints[j]).X - tempStartPoint.Lon) / LonDistance) * tempEndPoint.Value);
                         point = new JWPoint(((PointF)ListPoints[j]).X, ((PointF)ListPoints[j]).Y, tempStartPoint.height, tempStartPoint.time, sum);
                         ListSelectValuePoints.Add(point);
                     }

@@ -5,13 +5,13 @@ using Xunit;
 public class GridReadTests
 {
     [Fact]
-    public void LoadFileGivesHeaderGridAndKeepsPointsInsideBox()
+    public void LoadFileGivesHeaderGridAndKeepsPointsInsideBoxWithTheirOwnValues()
     {
-        string path = GridFiles.Write(GridFiles.NewRoot(), "T", "850", "23061508.024", 100, 36, 9, 9, (lon, lat) => lon + lat);
+        string path = GridFiles.Write(GridFiles.NewRoot(), "T", "850", "23061508.024", 100, 36, 9, 9, (lon, lat) => lon * 100 + lat);
         NumSingleFileStruct ns = new NumSingleFileStruct();
         ns.FileName = path;
 
-        Assert.True(ns.LoadFile(101, 30, 103, 33));
+        Assert.True(ns.LoadFile(105, 30, 110, 33));
 
         Assert.Equal(9, ns.LonNumValue);
         Assert.Equal(9, ns.LatNumValue);
@@ -23,11 +23,13 @@ public class GridReadTests
         Assert.Equal(36, ns.MaxLatValue);
         Assert.Equal(850, ns.layerHeight);
         Assert.Equal(new System.DateTime(2023, 6, 16, 8, 0, 0), ns.time);
-        Assert.Equal(12, ns.ListValueData.Count);
+        // Columns 105 to 108, the grid's last, by rows 30 to 33.
+        Assert.Equal(16, ns.ListValueData.Count);
         foreach (JWPoint p in ns.ListValueData)
         {
-            Assert.InRange(p.Lon, 101, 103);
+            Assert.InRange(p.Lon, 105, 108);
             Assert.InRange(p.Lat, 30, 33);
+            Assert.Equal(p.Lon * 100 + p.Lat, p.Value);
         }
     }
 }
