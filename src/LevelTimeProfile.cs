@@ -873,6 +873,7 @@ namespace NumSection
             this.Name = "LevelTimeProfile";
             this.Text = "数值分析文件水平时间剖面图";
             this.Load += new System.EventHandler(this.LevelTimeProfile_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Panel_FormClosing);
             this.splitContainer8.Panel1.ResumeLayout(false);
             this.splitContainer8.Panel2.ResumeLayout(false);
             this.splitContainer8.ResumeLayout(false);

@@ -171,6 +171,7 @@ namespace NumSection
             this.Name = "profileDisplay";
             this.Text = "数值分析文件垂直空间剖面图";
             this.Load += new System.EventHandler(this.profileDisplay_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Panel_FormClosing);
             this.splitContainer1.Panel1.ResumeLayout(false);
             this.splitContainer1.Panel2.ResumeLayout(false);
             this.splitContainer1.ResumeLayout(false);
