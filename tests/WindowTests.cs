@@ -7,6 +7,9 @@ using nmc.micaps3;
 using NumSection;
 using Xunit;
 
+// The windows share one display connection; the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// The two windows driven as the host drives them, through FORM_Interface, on grid files the
 /// test writes; settings and colours come from the files shipped beside the test dll.
