@@ -331,9 +331,7 @@ namespace NumSection
                 s2 = ini.IniReadValue("经纬度字体设置", "size");
                 if (s == string.Empty||s2==string.Empty)
                     return false;
-                // The size is parsed as an int, so a saved size such as 9.75 fails here and the
-                // font is not loaded.
-                pro.字体字号 = new System.Drawing.Font(s, int.Parse(s2));
+                pro.字体字号 = new System.Drawing.Font(s, float.Parse(s2));
             }
             catch
             {

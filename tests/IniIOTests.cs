@@ -25,7 +25,7 @@ public class IniIOTests
         p.起始点纬度 = 15;
         p.终止点经度 = 135;
         p.终止点纬度 = 55;
-        p.字体字号 = new Font("宋体", 11);
+        p.字体字号 = new Font("宋体", 10.5f);
     }
 
     static void AssertCommon(Property expected, Property actual)
