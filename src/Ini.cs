@@ -10,7 +10,7 @@ namespace NumSection
     {
         public string path;
         [DllImport("kernel32")]
-        private static extern long WritePrivateProfileString(
+        private static extern int WritePrivateProfileString(
             string section,
             string key,
             string val,
@@ -37,7 +37,7 @@ namespace NumSection
             if (System.IO.File.Exists(path))
             {
                 // A zero return from WritePrivateProfileString means the write failed.
-                long res = WritePrivateProfileString(Section, Key, Value, path);
+                int res = WritePrivateProfileString(Section, Key, Value, path);
                 if (res == 0)
                     return false;
                 return true;

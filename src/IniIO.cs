@@ -134,9 +134,8 @@ namespace NumSection
         /// <returns></returns>
         static public bool setIni(string path,TimeProperty sProperty)
         {
-            // The result of the common write is ignored, so this returns true even when the shared
-            // keys failed and only its own keys were written.
-            setSectionIni(path, (Property)sProperty);
+            if (!setSectionIni(path, (Property)sProperty))
+                return false;
             Ini ini = new Ini(path);
             ArrayList ListSection = new ArrayList();
             ArrayList ListKey = new ArrayList();
@@ -184,8 +183,8 @@ namespace NumSection
         /// <returns></returns>
         static public bool setIni(string path,LevelTimeProperty sProperty)
         {
-            // As with the time section, a failed common write is not reported here.
-            setSectionIni(path, (Property)sProperty);
+            if (!setSectionIni(path, (Property)sProperty))
+                return false;
             Ini ini = new Ini(path);
             ArrayList ListSection = new ArrayList();
             ArrayList ListKey = new ArrayList();
@@ -363,9 +362,8 @@ namespace NumSection
         /// <returns></returns>
         static public bool getIni(string path, TimeProperty pro)
         {
-            // The common result is ignored, so true can come back even when the shared settings
-            // were not read.
-            getSectionIni(path, pro);
+            if (!getSectionIni(path, pro))
+                return false;
             Ini ini = new Ini(path);
             try
             {
@@ -398,8 +396,8 @@ namespace NumSection
         /// <returns></returns>
         static public bool getIni(string path, LevelTimeProperty pro)
         {
-            // As in the time reader, failure of the shared settings does not change the result.
-            getSectionIni(path, pro);
+            if (!getSectionIni(path, pro))
+                return false;
             Ini ini = new Ini(path);
             try
             {

@@ -509,10 +509,10 @@ namespace NumSection
             }
             float K = 1.0f;     // 和单参数类都有KB参数值
             float B = 1.0f;
-            // When the smaller of |dx| and |dy| is at most 2.0, the line is snapped to exactly
-            // vertical or horizontal. For example, from (100,30) to (110,31.5) the end becomes
+            // When the line lies within 2 degrees of angle of the horizontal or the vertical, it
+            // is snapped to exactly that. For example, from (100,30) to (110,30.3) the end becomes
             // (110,30).
-            float Mindis = Math.Min(Math.Abs(startP.X - endP.X), Math.Abs(startP.Y - endP.Y));
+            float Mindis = (float)(Math.Atan2(Math.Min(Math.Abs(startP.X - endP.X), Math.Abs(startP.Y - endP.Y)), Math.Max(Math.Abs(startP.X - endP.X), Math.Abs(startP.Y - endP.Y))) * 180 / Math.PI);
             if (Mindis <= 2.0f)     // 接近水平或垂直时进行调整，构造水平和垂直求交点
             {
                 if (Math.Abs(startP.X - endP.X) <= Math.Abs(startP.Y - endP.Y))

@@ -146,8 +146,7 @@ namespace NumSection
                 // MinLat.
                 LatDistance = -1 * *(dllArray+8);
                 MinLon = *(dllArray+3);
-                // In this overload, slots 6 and 4 become MinLat and MaxLat; the parameterless
-                // overload reads them the other way round.
+                // Slots 6 and 4 become MinLat and MaxLat, as in the other loaders.
                 MinLat = *(dllArray+6);
                 MaxLon = *(dllArray+5);
                 MaxLat = *(dllArray+4);
@@ -179,15 +178,15 @@ namespace NumSection
                         ++index;
                     }
                 }
-                // The header range is narrowed to the values actually kept.
-                if(tempMax<(float)numMax)
+                // The header range is narrowed to the values actually kept, if any were.
+                if(ListValueData.Count>0 && tempMax<(float)numMax)
                     numMax=tempMax;
-                if(tempMin>(float)numMin)
+                if(ListValueData.Count>0 && tempMin>(float)numMin)
                     numMin=tempMin; 
+                return true;
             }
-            // True comes back even when the file was missing, already read, or the name did not
-            // parse, and in those cases ListValueData is empty.
-            return true;
+            // False when the file is missing, already read, or its name did not parse.
+            return false;
         }
 
         /// <summary>
@@ -211,18 +210,16 @@ namespace NumSection
                 LonDistance = *(dllArray + 7);
                 LatDistance = -1 * *(dllArray + 8);
                 MinLon = *(dllArray + 3);
-                MinLat = *(dllArray + 4);
+                MinLat = *(dllArray + 6);
                 MaxLon = *(dllArray + 5);
-                MaxLat = *(dllArray + 6);
+                MaxLat = *(dllArray + 4);
                 numMax = *(dllArray + 9);
                 numMin = *(dllArray + 10);
                 float tempMax = float.NegativeInfinity;
                 float tempMin = float.PositiveInfinity;
 
                 int index = 11;
-                // This loop starts at MinLat and needs MinLat >= MaxLat under its own slot order
-                // to make any pass.
-                for (float lat = MinLat; lat >= MaxLat; lat -= LatDistance)
+                for (float lat = MaxLat; lat >= MinLat; lat -= LatDistance)
                 {
                     for (float lon = MinLon; lon <= MaxLon; lon += LonDistance)
                     {
@@ -293,12 +290,13 @@ namespace NumSection
                         ++index;
                     }
                 }
-                if (tempMax < (float)numMax)
+                if (ListValueData.Count > 0 && tempMax < (float)numMax)
                     numMax = tempMax;
-                if (tempMin > (float)numMin)
+                if (ListValueData.Count > 0 && tempMin > (float)numMin)
                     numMin = tempMin;
+                return true;
             }
-            return true;
+            return false;
         }
 
         unsafe public void LoadFileLT()
@@ -318,16 +316,16 @@ namespace NumSection
                 LonDistance = *(dllArray + 7);
                 LatDistance = -1 * *(dllArray + 8);
                 MinLon = *(dllArray + 3);
-                MinLat = *(dllArray + 4);
+                MinLat = *(dllArray + 6);
                 MaxLon = *(dllArray + 5);
-                MaxLat = *(dllArray + 6);
+                MaxLat = *(dllArray + 4);
                 numMax = *(dllArray + 9);
                 numMin = *(dllArray + 10);
                 float tempMax = float.NegativeInfinity;
                 float tempMin = float.PositiveInfinity;
 
                 int index = 11;
-                for (float lat = MinLat; lat >= MaxLat; lat -= LatDistance)
+                for (float lat = MaxLat; lat >= MinLat; lat -= LatDistance)
                 {
                     for (float lon = MinLon; lon <= MaxLon; lon += LonDistance)
                     {
@@ -417,12 +415,10 @@ namespace NumSection
             sMonth = filename.Substring(2, 2);
             sDay = filename.Substring(4, 2);
             sHour = filename.Substring(6, 2);
-            // This conversion sits outside the try, so a non-numeric lead time throws out of the
-            // method.
-            sForecastTime = Convert.ToInt32(filename.Substring(9, 3));
             calendarDate = System.Globalization.CultureInfo.InvariantCulture.Calendar;
             try
             {
+                sForecastTime = Convert.ToInt32(filename.Substring(9, 3));
                 // Two-digit years 00-50 map to 2000-2050 and 51-99 to 1951-1999.
                 if (Convert.ToInt32(sYear) <= 50)
                 {

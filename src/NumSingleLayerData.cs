@@ -53,11 +53,10 @@ namespace NumSection
             {
                 string FilePath;
                 string[] FilePaths = Directory.GetFiles(sFilePath);
+                ListPathFileName.Clear();
                 for (int i = 0; i < FilePaths.Length; ++i)
                 {
                     FilePath = FilePaths[i].Replace('/', '\\');
-                    // Results add onto the existing lists, so a second call stores duplicate
-                    // entries.
                     ListPathFileName.Add(FilePath);
                 }
                 ListPathFileName.Sort();
@@ -82,6 +81,7 @@ namespace NumSection
                 {
                     return false;
                 }
+                ListNoPathFileName.Clear();
                 foreach (string FilePath in ListPathFileName)
                 {
                     noFilePath = FilePath;

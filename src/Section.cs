@@ -360,15 +360,13 @@ namespace NumSection
             strMonth = (filename2.Substring(2, 2));
             strDay = (filename2.Substring(4, 2));
             strHour = (filename2.Substring(6, 2));
-            // This conversion is outside the try, so non-digits in the hour field raise an
-            // exception instead of returning false.
-            forcastHour = Convert.ToInt32((filename2.Substring((9), 3)));
 
             //初始化日期时间
 
             Calendar cal = CultureInfo.InvariantCulture.Calendar;
             try
             {
+                forcastHour = Convert.ToInt32((filename2.Substring((9), 3)));
                 // Two-digit years above 50 fall in the 1900s, and the rest fall in the 2000s. 51
                 // becomes 1951, and 50 becomes 2050.
                 if (Convert.ToInt32(strYear) > 50)
@@ -393,8 +391,8 @@ namespace NumSection
             }
             catch
             {
-                // An invalid month, day or hour makes the DateTime constructor throw, and that
-                // ends here as false.
+                // A lead time that is not a number, or an invalid month, day or hour, throws, and
+                // that ends here as false.
                 return false;
             }
         }

@@ -106,7 +106,7 @@ int GetPrivateProfileString(const char *section, const char *key, const char *de
 }
 
 /* Replaces the key in its section, or adds it, or adds the section; 0 when the file cannot be written. */
-long WritePrivateProfileString(const char *section, const char *key, const char *value, const char *path)
+int WritePrivateProfileString(const char *section, const char *key, const char *value, const char *path)
 {
     char *text = read_all(path);
     char *line, *line_end, *sec_end, *val, *at, *rest;

@@ -31,5 +31,10 @@ public class GridReadTests
             Assert.InRange(p.Lat, 30, 33);
             Assert.Equal(p.Lon * 100 + p.Lat, p.Value);
         }
+
+        // A lead time that is not a number fails the load instead of throwing.
+        ns = new NumSingleFileStruct();
+        ns.FileName = GridFiles.Write(GridFiles.NewRoot(), "T", "850", "23061508.0ab", 100, 36, 9, 9, (lon, lat) => 0);
+        Assert.False(ns.LoadFile(105, 30, 110, 33));
     }
 }

@@ -58,6 +58,14 @@ public class SectionTests
             hours.Add(layer.time.Hour);
         }
         Assert.Equal(new ArrayList { 3, 9, 15 }, hours);
+
+        // A short line at 45 degrees keeps its own path: each point lies on the diagonal.
+        time.getListPoints(new PointF(101, 29), new PointF(103, 31));
+        Assert.Equal(3, time.ListPoints.Count);
+        foreach (PointF p in time.ListPoints)
+        {
+            Assert.Equal(p.X - 72, p.Y, 3);
+        }
     }
 
     [Fact]
@@ -74,5 +82,6 @@ public class SectionTests
         Assert.Equal(1951, date.Year);
         Assert.False(section.getDateFromFilename("2307150.024", out date));
         Assert.False(section.getDateFromFilename("23133108.000", out date));
+        Assert.False(section.getDateFromFilename("23071508.0ab", out date));
     }
 }
