@@ -326,6 +326,7 @@ namespace NumSection
 
                      PointF o = new PointF(XOYR.X, XOYR.Y + XOYR.Height);
                      Pen pp = new Pen(Color.Black, 1);
+                     System.Drawing.Font labelFont = new System.Drawing.Font("宋体", (float)9, System.Drawing.FontStyle.Regular);
                     //坐标轴显示个数，且已经求出来，这个数目不可改变
                      PY = new string[8];  //纵坐标值测值
                      // Eight labels split the start-to-end line into seven equal steps. Label 0 is
@@ -349,13 +350,14 @@ namespace NumSection
                          //右侧刻度点
                          PointF o2 = new PointF(XOYR.X + XOYR.Width, XOYR.Y + dh * t);
                          string strYu = PY[t];
-                         SizeF s5 = grap.MeasureString(strYu, new System.Drawing.Font("宋体", (float)9, System.Drawing.FontStyle.Regular));
-                         grap.DrawString(strYu, new System.Drawing.Font("宋体", (float)9, System.Drawing.FontStyle.Regular), System.Drawing.Brushes.Black, o1.X - 50, o1.Y - 15);
+                         SizeF s5 = grap.MeasureString(strYu, labelFont);
+                         grap.DrawString(strYu, labelFont, System.Drawing.Brushes.Black, o1.X - 50, o1.Y - 15);
                          //横线
                          grap.DrawLine(pp, o1.X - 4, o1.Y, o1.X + 4, o1.Y);
                          grap.DrawLine(pp, o2.X - 4, o2.Y, o2.X + 4, o2.Y);
                      
                      }//for
+                     labelFont.Dispose();
                  }
              }
         }//drawCoordinateFont 结束
@@ -439,9 +441,6 @@ namespace NumSection
             if (cB == null) return;
             cB.Width = colorLegend1.Width;
             cB.Height = colorLegend1.Height;
-            Bitmap map = new Bitmap(cB.Width, cB.Height);
-            Graphics tGra = System.Drawing.Graphics.FromImage(map);
-            tGra.SmoothingMode = SmoothingMode.HighQuality;
            
       
             if (time == null || sProperty == null || !sProperty.iniOK ||
@@ -475,17 +474,22 @@ namespace NumSection
             // The 30 pixels left over give a 15-pixel margin on each side. For a 588-pixel legend
             // with 13 lines, each swatch is (588-30)/16 = 34 pixels wide.
             int rectWidth = (cB.Width - 30) / (kind + 3);
+            Bitmap map = new Bitmap(cB.Width, cB.Height);
+            Graphics tGra = System.Drawing.Graphics.FromImage(map);
+            tGra.SmoothingMode = SmoothingMode.HighQuality;
           
    
             Font f = new Font("Times new Roman", 9);
             float stepInfo = (maxValue - minValue) / (kind + 3);
             Brush brushN = new System.Drawing.SolidBrush(Color.Wheat);
             tGra.FillRectangle(brushN, new Rectangle(0, 0, cB.Width - 1, cB.Height - 1));
+            brushN.Dispose();
             for (int i = minKind; i < step + 3; ++i)
             {
 
                brushN = new System.Drawing.SolidBrush((Color)Co.AColor[i - minKind]);
                tGra.FillRectangle(brushN, new Rectangle(15 + (i - minKind) * rectWidth, 2, rectWidth, 13));
+               brushN.Dispose();
               
                // Only every fourth swatch gets a value label. The value is minValue +
                // (max-min)*i/kind, so with min 0, max 26 and kind 13, swatch 4 is labelled 8.
@@ -495,6 +499,9 @@ namespace NumSection
                }
             }
             tGra.Dispose();
+            f.Dispose();
+            // The new legend bitmap takes the place of the one the legend held before.
+            if (cB.colorBarBitmap != null) cB.colorBarBitmap.Dispose();
             cB.colorBarBitmap = map;
             map = null;
             cB.Invalidate();
@@ -642,19 +649,22 @@ namespace NumSection
 
                 try
                 {
+                    // The PNG, GIF, BMP and JPEG filters save the drawn picture in that format.
+                    if (sFileDialog.FilterIndex > 1)
+                    {
+                        using (Bitmap image = bmp.Clone(new Rectangle(0, 0, profilePicture.Width, profilePicture.Height), bmp.PixelFormat))
+                            image.Save(sFileDialog.FileName, new ImageFormat[] { ImageFormat.Png, ImageFormat.Gif, ImageFormat.Bmp, ImageFormat.Jpeg }[sFileDialog.FilterIndex - 2]);
+                        return;
+                    }
                     // The metafile takes its reference resolution from the picture box's device
-                    // context. That DC must be released after drawing, which happens here only on
-                    // the success path.
+                    // context. That DC is released once the metafile's Graphics and the metafile
+                    // are disposed, whether or not drawing succeeded.
                     metafile = new Metafile(sFileDialog.FileName, hDC);
                     g = Graphics.FromImage(metafile);
                     g.SmoothingMode = SmoothingMode.HighQuality;
                     // The picture is redrawn into the metafile, not copied from the bitmap, so the
-                    // exported file holds vector shapes. Whatever extension is chosen, the output
-                    // is a metafile.
+                    // exported file holds vector shapes.
                     drawUpProfile(g);
-                    metafile.Dispose();
-                    g.Dispose();
-                    Graf.ReleaseHdc(hDC);
                 }
                 catch
                 {
@@ -664,6 +674,13 @@ namespace NumSection
                     // vector save did not happen.
                     GlobalRes.saveWMF = false;
                     return;
+                }
+                finally
+                {
+                    if (g != null) g.Dispose();
+                    if (metafile != null) metafile.Dispose();
+                    Graf.ReleaseHdc(hDC);
+                    Graf.Dispose();
                 }
             }
 
@@ -733,6 +750,11 @@ namespace NumSection
             }
 
             base.Dispose(disposing);
+            if (disposing)
+            {
+                g.Dispose();
+                bmp.Dispose();
+            }
 
             // time is disposed after the base form, and whether or not disposing is true.
             if (time != null)

@@ -18,6 +18,11 @@ namespace NumSection
                 components.Dispose();
             }
             base.Dispose(disposing);
+            if (disposing)
+            {
+                g.Dispose();
+                bmp.Dispose();
+            }
 			if (space!=null)
 			((System.IDisposable)space).Dispose();
         }

@@ -245,6 +245,7 @@ namespace NumSection
 			PointF P=new PointF(XOYR.X,XOYR.Y+XOYR.Height);
 			
 			Pen pen= new Pen(Color.Black,1);
+			Font font = new Font("宋体",9,FontStyle.Regular);
 			 for (int i = 0; i < PY.Length; i++)
 			 {
 			 	
@@ -255,17 +256,18 @@ namespace NumSection
 			 	PointF Y7=PointChange.LnPXYChange( pointRight,P,XMin,YMin,kx,ky);
 			 	
 			 	String StrPressure=Convert.ToString(PY[i]);
-			 	SizeF SF=grap.MeasureString(StrPressure,new Font("宋体",9,FontStyle.Regular));
+			 	SizeF SF=grap.MeasureString(StrPressure,font);
 			 	
 			 	// Indices 0 and 10 are the frame edges (1060 and 75), so they get no tick or
 			 	// label. Changing the length of PY means changing these indices too.
 			 	if (!(i==0||i==10)) {
-			 	grap.DrawString(StrPressure ,new Font("宋体",9,FontStyle.Regular),Brushes.Black,Y8.X-30,Y8.Y-5);
-			 	grap.DrawString(StrPressure ,new Font("宋体",9,FontStyle.Regular),Brushes.Black,Y7.X+5,Y7.Y-5);
+			 	grap.DrawString(StrPressure ,font,Brushes.Black,Y8.X-30,Y8.Y-5);
+			 	grap.DrawString(StrPressure ,font,Brushes.Black,Y7.X+5,Y7.Y-5);
 			 	grap.DrawLine(pen,Y8.X-4,Y8.Y,Y8.X+4,Y8.Y);
 			 	grap.DrawLine(pen,Y7.X-4,Y7.Y,Y7.X+4,Y7.Y);
 			 }
 			 }
+			font.Dispose();
 
 			Pen penTitle = new Pen(Color.Black);
 			RectangleF rectTitle = new RectangleF(0, 0, profilePicture.Width, 30);
@@ -509,9 +511,6 @@ namespace NumSection
 		    if (cB ==null) return;
 		    cB.Width = colorLegend1.Width;
 		    cB.Height =colorLegend1.Height;
-		    Bitmap bmp = new Bitmap(cB.Width, cB.Height);
-		    Graphics g = Graphics.FromImage(bmp);
-		    g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 		    if (space == null || sProperty == null || sProperty.iniOK == false || space.ListSelectValuePoints == null || space.ListSelectValuePoints.Count < 1) {
 		        cB.colorBarBitmap = null;
 		        colorLegend1.Refresh();
@@ -537,17 +536,22 @@ namespace NumSection
 		    // Cell width keeps a 15 px margin on each side and divides the rest into sumlevel+3
 		    // slots. For example, 557 px and 13 levels give (557-30)/16 = 32 px per cell.
 		    int width = (cB.Width - 30)/(sumlevel+3);
+		    Bitmap bmp = new Bitmap(cB.Width, cB.Height);
+		    Graphics g = Graphics.FromImage(bmp);
+		    g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 		    Font font = new Font("Times new Roman", 9);
 		
 		    float step = (numMax - numMin)/(sumlevel+3);
 		
 		    Brush B = new SolidBrush(Color.Wheat);
 		    g.FillRectangle( B, new Rectangle( 0, 0, cB.Width-1, cB.Height-1 )); 
+		    B.Dispose();
                     				
 		    for(int i = removeGradesHigh;i < removeGradesLow+3;i++)
 		    {	
                 B = new SolidBrush((Color)Co.AColor[i - removeGradesHigh]);
 		        g.FillRectangle( B, new Rectangle( 15+(i - removeGradesHigh)*width, 2, width, 13 ) ); 
+		        B.Dispose();
 		
                 // Only every fourth cell gets a value label, so the labels do not collide. The
                 // value is linear between numMin and numMax over sumlevel steps.
@@ -560,8 +564,10 @@ namespace NumSection
 		        }
 		    }
 		    g.Dispose();
-		    // The legend keeps the bitmap. The local reference is cleared so this method does not
-		    // reuse it.
+		    font.Dispose();
+		    // The legend keeps the bitmap, in place of the one it held before. The local reference is
+		    // cleared so this method does not reuse it.
+		    if (cB.colorBarBitmap != null) cB.colorBarBitmap.Dispose();
 		    cB.colorBarBitmap = bmp;
 		    bmp =null;
 		    cB.Invalidate();
@@ -648,27 +654,37 @@ namespace NumSection
 				IntPtr hdc;
                 Metafile metaFile = null;
                 // The metafile takes its reference device context from the picture box. The HDC
-                // must be released after the metafile and its Graphics are disposed.
+                // is released after the metafile's Graphics and the metafile are disposed.
                 gr = profilePicture.CreateGraphics();
                 hdc = gr.GetHdc();
 				
                 try
                 {
+                    // The PNG, GIF, BMP and JPEG filters save the drawn picture in that format.
+                    if (saveFile.FilterIndex > 1)
+                    {
+                        using (Bitmap image = bmp.Clone(new Rectangle(0, 0, profilePicture.Width, profilePicture.Height), bmp.PixelFormat))
+                            image.Save(saveFile.FileName, new ImageFormat[] { ImageFormat.Png, ImageFormat.Gif, ImageFormat.Bmp, ImageFormat.Jpeg }[saveFile.FilterIndex - 2]);
+                        return;
+                    }
                     // Constructing the metafile from the chosen file name writes the drawing there
-                    // in vector form, whatever extension the user picked in the dialog.
+                    // in vector form.
                     metaFile = new Metafile(saveFile.FileName, hdc);
                     grap = Graphics.FromImage(metaFile);
                     grap.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
                   		drawUpProfile(grap);
-                         
-                    metaFile.Dispose();
-                    grap.Dispose();
-                    gr.ReleaseHdc(hdc);
                 }
                 catch
                 {
                     if (!GlobalRes.noMessageBox) MessageBox.Show("无法创建矢量图！");
                     GlobalRes.saveWMF = false;
+                }
+                finally
+                {
+                    if (grap != null) grap.Dispose();
+                    if (metaFile != null) metaFile.Dispose();
+                    gr.ReleaseHdc(hdc);
+                    gr.Dispose();
                 }
             }
 		

@@ -126,6 +126,73 @@ public class WindowTests
         form.Close();
     }
 
+    static void AddControls(Control parent, ArrayList all)
+    {
+        foreach (Control child in parent.Controls)
+        {
+            all.Add(child);
+            AddControls(child, all);
+        }
+    }
+
+    /// <summary>
+    /// Once the save dialog shows, picks the file type whose text starts with type, types the
+    /// file name and presses Save, as a user does.
+    /// </summary>
+    static void AnswerSaveDialog(string type, string fileName)
+    {
+        Timer timer = new Timer();
+        timer.Interval = 100;
+        timer.Tick += (sender, e) =>
+        {
+            foreach (Form dialog in Application.OpenForms)
+            {
+                ArrayList all = new ArrayList();
+                AddControls(dialog, all);
+                Button save = null;
+                foreach (Control c in all)
+                {
+                    if (c is Button && c.Text == "Save") save = (Button)c;
+                }
+                if (save == null) continue;
+                timer.Stop();
+                foreach (Control c in all)
+                {
+                    ComboBox box = c as ComboBox;
+                    if (box == null) continue;
+                    for (int i = 0; i < box.Items.Count; i++)
+                    {
+                        if (box.Items[i].ToString().StartsWith(type)) box.SelectedIndex = i;
+                    }
+                    if (box.DropDownStyle == ComboBoxStyle.DropDown) box.Text = fileName;
+                }
+                save.PerformClick();
+                return;
+            }
+        };
+        timer.Start();
+    }
+
+    [Fact]
+    public void SaveButtonWritesPictureInChosenFormat()
+    {
+        string path = WriteSampleData();
+        foreach (Form form in new Form[] { new profileDisplay(), new LevelTimeProfile() })
+        {
+            Open((FORM_Interface)form, path);
+            form.Show();
+            string file = System.IO.Path.GetTempFileName() + ".png";
+            AnswerSaveDialog("PNG", file);
+            Button button = (Button)form.GetType().GetField(form is profileDisplay ? "button1" : "button2", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            button.PerformClick();
+            using (Bitmap saved = new Bitmap(file))
+            {
+                Assert.Equal(System.Drawing.Imaging.ImageFormat.Png.Guid, saved.RawFormat.Guid);
+            }
+            form.Close();
+        }
+    }
+
     [Fact]
     public void ClosingWindowTellsHost()
     {
