@@ -182,7 +182,7 @@ namespace NumSection
                         // A tick mark is drawn only when this point lies more than 40 pixels from
                         // the last point that got a tick, so dense time steps do not crowd the
                         // axis. commit holds the index of that last ticked point.
-                        if (SectionGeometry.PointLengh(((JWPointLT)time.ListSelectValuePoints[i]).X, ((JWPointLT)time.ListSelectValuePoints[i]).Y, ((JWPointLT)time.ListSelectValuePoints[commit]).X, ((JWPointLT)time.ListSelectValuePoints[commit]).Y) > 40)
+                        if (SectionGeometry.PointLength(((JWPointLT)time.ListSelectValuePoints[i]).X, ((JWPointLT)time.ListSelectValuePoints[i]).Y, ((JWPointLT)time.ListSelectValuePoints[commit]).X, ((JWPointLT)time.ListSelectValuePoints[commit]).Y) > 40)
                         {
                             grap.DrawLine(p, ((JWPointLT)time.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 2, ((JWPointLT)time.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 10);
                             commit = i;
@@ -205,7 +205,7 @@ namespace NumSection
                         // Labels are thinned the same way as ticks, but commit2 is tracked
                         // separately so a label's spacing is measured from the last labelled
                         // point, not from the last tick.
-                        if (SectionGeometry.PointLengh(((JWPointLT)time.ListSelectValuePoints[i]).X, ((JWPointLT)time.ListSelectValuePoints[i]).Y, ((JWPointLT)time.ListSelectValuePoints[commit2]).X, ((JWPointLT)time.ListSelectValuePoints[commit2]).Y) > 40)
+                        if (SectionGeometry.PointLength(((JWPointLT)time.ListSelectValuePoints[i]).X, ((JWPointLT)time.ListSelectValuePoints[i]).Y, ((JWPointLT)time.ListSelectValuePoints[commit2]).X, ((JWPointLT)time.ListSelectValuePoints[commit2]).Y) > 40)
                         {
                             grap.DrawString(ss, sProperty.字体字号, brush, -25, 5);
                             commit2 = i;
@@ -312,7 +312,7 @@ namespace NumSection
                      // The Y range runs from 0 at the top to the great-circle-free straight
                      // distance between the end points at the bottom, so ky comes out positive
                      // from a flipped subtraction.
-                     YMin = (float)SectionGeometry.PointLengh(e.X, e.Y, s.X,s.Y);
+                     YMin = (float)SectionGeometry.PointLength(e.X, e.Y, s.X,s.Y);
                      
                      // A zero-width X range or coincident end points would make kx or ky divide by
                      // zero, so the axes are not labelled.

@@ -605,7 +605,7 @@ namespace NumSection
             {
                 // This is the straight-line length between the first and last intersection, not
                 // the full drawn length.
-                wholeLineDistance = (float)SectionGeometry.PointLengh(((PointF)ListPoints[0]).X, ((PointF)ListPoints[0]).Y, ((PointF)ListPoints[ListPoints.Count - 1]).X, ((PointF)ListPoints[ListPoints.Count - 1]).Y);      // 两点之间真实距离
+                wholeLineDistance = (float)SectionGeometry.PointLength(((PointF)ListPoints[0]).X, ((PointF)ListPoints[0]).Y, ((PointF)ListPoints[ListPoints.Count - 1]).X, ((PointF)ListPoints[ListPoints.Count - 1]).Y);      // 两点之间真实距离
             }
 
             ArrayList listbuff = new ArrayList();
@@ -1339,7 +1339,7 @@ namespace NumSection
             }
             // Pixels per unit of distance are derived from the spread between the first and last
             // entry positions.
-            float yBili = (float)(XOYR.Height / SectionGeometry.PointLengh(endPoint.X, endPoint.Y, startPoint.X, startPoint.Y));
+            float yBili = (float)(XOYR.Height / SectionGeometry.PointLength(endPoint.X, endPoint.Y, startPoint.X, startPoint.Y));
 
             //根据选中列表的最后时间和第一个时间求得相差小时数
             //根据画板的宽度和当前画板值求得纵轴的比例
@@ -1357,7 +1357,7 @@ namespace NumSection
                 float tmpX = (float)Math.Abs(tts.TotalHours) * xbili;
 
                 ((JWPointLT)ListSelectValuePoints[i]).X = XOYR.X + tmpX;
-                float tmpY = (float)SectionGeometry.PointLengh(((JWPointLT)ListSelectValuePoints[i]).Lon, ((JWPointLT)ListSelectValuePoints[i]).Lat, startPoint.X, startPoint.Y);   // 求得横纵坐标
+                float tmpY = (float)SectionGeometry.PointLength(((JWPointLT)ListSelectValuePoints[i]).Lon, ((JWPointLT)ListSelectValuePoints[i]).Lat, startPoint.X, startPoint.Y);   // 求得横纵坐标
                 tmpY = tmpY * yBili;                              // XY比例求得
                 ((JWPointLT)ListSelectValuePoints[i]).Y = XOYR.Y + tmpY;                    // 起点向上移动
             }

@@ -20,7 +20,7 @@ namespace NumSection
             if(cosfi>=1.0)
                 return 0;
             if(cosfi<=-1.0)
-                return -3.141592653589793;
+                return -Math.PI;
             fi=Math.Acos(cosfi);
             if( dx1*dy2-dy1*dx2 >0)
                 return fi;
@@ -29,23 +29,23 @@ namespace NumSection
         }
 
         //计算直线函数
-        static public bool getKandB(PointF poin1, PointF poin2, out float k, out float b)
+        static public bool getKandB(PointF point1, PointF point2, out float k, out float b)
         {
             // A vertical line has no slope, so false is returned with k and b set to 0.
-            if (poin1.X == poin2.X)
+            if (point1.X == point2.X)
             {
                 k = 0;
                 b = 0;
                 return false;
             }
             // For (0,1) and (2,5): k = (1-5)/(0-2) = 2 and b = 1 - 2·0 = 1.
-            k = (poin1.Y - poin2.Y) / (poin1.X - poin2.X);
-            b = poin1.Y - k * poin1.X;
+            k = (point1.Y - point2.Y) / (point1.X - point2.X);
+            b = point1.Y - k * point1.X;
             return true;
         }
 
         //计算直线长度
-        static public double PointLengh(double P1x, double P1y, double P2x, double P2y)
+        static public double PointLength(double P1x, double P1y, double P2x, double P2y)
         {
             return (Math.Sqrt(Math.Pow(P1x - P2x, 2) + Math.Pow(P1y - P2y, 2)));
         }

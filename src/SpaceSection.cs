@@ -223,7 +223,7 @@ namespace NumSection
                 {
                     // The length is measured between the first and last grid crossing, not between
                     // startP and endP. xyChange scales the chart width by this value.
-                    wholeLineDistance = (float)SectionGeometry.PointLengh(((System.Drawing.PointF)ListPoints[0]).X, ((System.Drawing.PointF)ListPoints[0]).Y, ((System.Drawing.PointF)ListPoints[ListPoints.Count - 1]).X, ((System.Drawing.PointF)ListPoints[ListPoints.Count - 1]).Y);
+                    wholeLineDistance = (float)SectionGeometry.PointLength(((System.Drawing.PointF)ListPoints[0]).X, ((System.Drawing.PointF)ListPoints[0]).Y, ((System.Drawing.PointF)ListPoints[ListPoints.Count - 1]).X, ((System.Drawing.PointF)ListPoints[ListPoints.Count - 1]).Y);
                 }
                 #region 找出最大值，最小值
                 ArrayList listNumber = new ArrayList();
@@ -939,7 +939,7 @@ namespace NumSection
             {
                 // The horizontal position is the distance from the first crossing, not from the
                 // clicked start point.
-                tempLength = (float)SectionGeometry.PointLengh(startx, starty, ((JWPoint)ListSelectValuePoints[i]).Lon, ((JWPoint)ListSelectValuePoints[i]).Lat);
+                tempLength = (float)SectionGeometry.PointLength(startx, starty, ((JWPoint)ListSelectValuePoints[i]).Lon, ((JWPoint)ListSelectValuePoints[i]).Lat);
                 tp = new PointF(tempLength, (float)((JWPoint)ListSelectValuePoints[i]).height);
                 changePoint = PointChange.LnPXYChange(tp, originalPoint, X0, YMin, YInterval, X);
                 ((JWPoint)ListSelectValuePoints[i]).X = changePoint.X;
@@ -977,11 +977,11 @@ namespace NumSection
             Listxju.Add(originalPoint.X);
             for (i = 0; i < ListPoints.Count - 1; i++)
             {
-                tempLength = (float)SectionGeometry.PointLengh(startx, starty, ((PointF)ListPoints[i]).X, ((PointF)ListPoints[i]).Y);
+                tempLength = (float)SectionGeometry.PointLength(startx, starty, ((PointF)ListPoints[i]).X, ((PointF)ListPoints[i]).Y);
                 tp = new PointF(tempLength, 0);
                 changePoint = PointChange.LnPXYChange(tp, originalPoint, X0, YMin, YInterval, X);
                 #region 循环得出X坐标的距离
-                tempLength = (float)SectionGeometry.PointLengh(startx, starty, ((PointF)ListPoints[i + 1]).X, ((PointF)ListPoints[i + 1]).Y);
+                tempLength = (float)SectionGeometry.PointLength(startx, starty, ((PointF)ListPoints[i + 1]).X, ((PointF)ListPoints[i + 1]).Y);
                 PointF tempPoint = new PointF(tempLength, 0);
                 PointF firChang = PointChange.LnPXYChange(tempPoint, originalPoint, X0, YMin, YInterval, X);
                 maxH = Math.Abs(changePoint.X - firChang.X);

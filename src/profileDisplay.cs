@@ -158,7 +158,7 @@ namespace NumSection
                        // A tick is drawn only when the point is more than 40 px from the last
                        // point that got one. j tracks that point, so crowded sample points along
                        // the section do not overlap.
-                       if (SectionGeometry.PointLengh(((JWPoint)space.ListSelectValuePoints[i]).X,
+                       if (SectionGeometry.PointLength(((JWPoint)space.ListSelectValuePoints[i]).X,
                                                       ((JWPoint)space.ListSelectValuePoints[i]).Y,
                                                       ((JWPoint)space.ListSelectValuePoints[j]).X,
                                                       ((JWPoint)space.ListSelectValuePoints[j]).Y) > 40) 
@@ -185,7 +185,7 @@ namespace NumSection
                        // This repeats the 40 px spacing test for the text labels, using k as the
                        // last labelled point. It matches the tick test, so every label sits under
                        // a tick.
-                       if (SectionGeometry.PointLengh(((JWPoint)space.ListSelectValuePoints[i]).X,
+                       if (SectionGeometry.PointLength(((JWPoint)space.ListSelectValuePoints[i]).X,
                                                       ((JWPoint)space.ListSelectValuePoints[i]).Y,
                                                       ((JWPoint)space.ListSelectValuePoints[k]).X,
                                                       ((JWPoint)space.ListSelectValuePoints[k]).Y) > 40) 
