@@ -53,7 +53,7 @@ namespace NumSection
                 // Values longer than the 255-character buffer come back truncated.
                 System.Text.StringBuilder temp = new System.Text.StringBuilder(255);
                 // The empty default makes a missing key read as string.Empty.
-                int i = GetPrivateProfileString(Section, Key, "", temp, 255, this.path);
+                GetPrivateProfileString(Section, Key, "", temp, 255, this.path);
 
                 return temp.ToString();
             }

@@ -146,8 +146,6 @@ namespace NumSection
           
             Brush brush = new SolidBrush(Color.Black);
             //用于画X轴点刻度的小紧头
-            Brush brush2 = new SolidBrush(Color.FromArgb(231, 166, 160));
-
             Pen p = new Pen(Color.Black, 2);
             
             if (time != null && sProperty != null && sProperty.iniOK)
@@ -172,7 +170,6 @@ namespace NumSection
                     // The label is the two-digit year, month, a line break, then day and hour, for
                     // example 2015-07-03 08h gives "15年7月" over "3日8时".
                     String ss = Convert.ToString(((JWPointLT)time.ListSelectValuePoints[i]).time.Year.ToString().Substring(2, 2) + "年" + ((JWPointLT)time.ListSelectValuePoints[i]).time.Month + "月\n" + ((JWPointLT)time.ListSelectValuePoints[i]).time.Day + "日" + ((JWPointLT)time.ListSelectValuePoints[i]).time.Hour + "时");
-                    SizeF size2 = grap.MeasureString(ss, new System.Drawing.Font("宋体", (float)9, System.Drawing.FontStyle.Regular));
                     if (i == 0)
                     {
                         grap.DrawLine(p, ((JWPointLT)time.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 2, ((JWPointLT)time.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 10);
@@ -290,11 +287,8 @@ namespace NumSection
                 Title.DrawCaption(grap, r1, "时间", ptmp, 1);
                 RectangleF rectYTmp = new RectangleF(10, 0, 20, profilePicture.Height);
                 //绘Y轴单位
-                float s1 = (float)(r1.Width * 0.4);
                 float s2 = (float)(r1.Width * 0.4);
-                if (s1 > r1.Height * 0.2) s1 = (float)(r1.Height * 0.2);
                 if (s2 > r1.Height * 0.4) s2 = (float)(r1.Height * 0.4);
-                if (s1 < 8) s1 = 8;
                 if (s2 < 8) s2 = 8;
 
                 CS_DrawString.DrawStringR(grap, "坐标", new System.Drawing.Font("黑体", s2), new SolidBrush(ptmp.Color), new PointF((float)(rectYTmp.X + rectYTmp.Width * 0.5), (float)(rectYTmp.Y + rectYTmp.Height * 0.5)), 270);
@@ -350,7 +344,6 @@ namespace NumSection
                          //右侧刻度点
                          PointF o2 = new PointF(XOYR.X + XOYR.Width, XOYR.Y + dh * t);
                          string strYu = PY[t];
-                         SizeF s5 = grap.MeasureString(strYu, labelFont);
                          grap.DrawString(strYu, labelFont, System.Drawing.Brushes.Black, o1.X - 50, o1.Y - 15);
                          //横线
                          grap.DrawLine(pp, o1.X - 4, o1.Y, o1.X + 4, o1.Y);
@@ -595,7 +588,6 @@ namespace NumSection
         private void propertyGrid1_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
         {
 
-            string strPath = "";
             if (time != null && sProperty != null && sProperty.iniOK)
             {
                 // Changing the time span or interval needs a fresh section object and a full

@@ -110,8 +110,6 @@ namespace NumSection
             }
             FormerListFile = new ArrayList();
             BehindListFile = new ArrayList();
-            int index = heightPath.Length; // 字符串长度值
-            index++;
             // Only the name after the last backslash is parsed, and it must be exactly 12
             // characters long.
             string filename = filePathName.Substring(filePathName.LastIndexOf('\\') + 1, filePathName.Length - filePathName.LastIndexOf('\\') - 1); // 文件名称
@@ -127,7 +125,6 @@ namespace NumSection
             string TestMonth = filename.Substring(2, 2);
             string TestDay = filename.Substring(4, 2);
             string TestHour = filename.Substring(6, 2);
-            String CmonthName;
             ////必须要有这一步，得到当前系统的设置，如地域语言等
             System.Globalization.Calendar c = System.Globalization.CultureInfo.InvariantCulture.Calendar;
             try
@@ -156,7 +153,6 @@ namespace NumSection
                 numSingleLayer = null;
                 return false;
             }
-            bool strsuccess = false;
             DateTime dateBuff2 = new DateTime(1, 1, 1, 0, 0, 0);    // 当前层时间
             if (getDateFromFilename(filePathName, out dateBuff2) == false)
             {
@@ -340,7 +336,7 @@ namespace NumSection
                         f = getDateFromFilename((string)FormerFile[j], out fdate);     //比较较大时间
                         l = getDateFromFilename((string)FormerFile[i], out ldate);     //比较较小时间
                     }
-                    catch (Exception _err)
+                    catch (Exception)
                     {
                         fdate = new DateTime();
                         ldate = new DateTime();
@@ -376,7 +372,6 @@ namespace NumSection
             bool l1 = false;
             // BehindFile[0] is the selected file, which is already in ListFile, so only files
             // after it are appended.
-            tmpFile = (string)BehindFile[0];
             for (int j = 0; j < BehindFile.Count; )
             {
                 islook = false;
@@ -391,7 +386,7 @@ namespace NumSection
                         f1 = getDateFromFilename((string)BehindFile[j], out f2);
                         l1 = getDateFromFilename((string)BehindFile[i], out l2);
                     }
-                    catch (Exception _err)
+                    catch (Exception)
                     {
                         f2 = new DateTime();
                         l2 = new DateTime();
@@ -465,7 +460,6 @@ namespace NumSection
             ListFileValues = null;
             ListFileValues=new ArrayList();
             ArrayList ListFile = new ArrayList();
-            string filename = filePathName.Substring(filePathName.LastIndexOf('\\') + 1, filePathName.Length - filePathName.LastIndexOf('\\') - 1);        // 当前文件的文件名
             if (getFilesList(heightPath, filePathName,formerHour,behindHour,hourDist, ref FormerListFile, ref BehindListFile) == false || FormerListFile == null || BehindListFile == null || FormerListFile.Count < 1 || BehindListFile.Count < 1)      
             {                                           // 根据当前选中文件通过读取文件路径获取热温层数据文件列表
                 return;
@@ -728,7 +722,7 @@ namespace NumSection
             // Handles lines with a negative slope of magnitude up to 1. One point is made per
             // longitude grid column between the endpoints, and points whose latitude falls outside
             // the clipped box are then removed.
-            LayerJWPoints layerP = new LayerJWPoints();
+            LayerJWPoints layerP;
             if (ListFileValues[0] == null)
             {
                 return;
@@ -737,8 +731,6 @@ namespace NumSection
 
             float startX = startP.X;     // 将输入起点终点的坐标进行调整，调整为含有数据点的范围
             float endX = endP.X;
-            int LonNum = (int)layerP.LonNum;
-            int LatNum = (int)layerP.LatNum;
             // These fields are overwritten with layer 0's grid, and later interpolation reads
             // them.
             LonDistance = layerP.LonDistance;
@@ -808,7 +800,7 @@ namespace NumSection
         /// </summary>
         public void getCrossL(PointF startP, PointF endP, float k, float b)
         {
-            LayerJWPoints layerP = new LayerJWPoints();
+            LayerJWPoints layerP;
             if (k == 0)
             {
                 return;
@@ -822,8 +814,6 @@ namespace NumSection
             // startY is the lower end of the line, because latitude is walked upward here.
             float startY = endP.Y;     // 将输入起点终点的坐标进行调整，调整为含有数据点的范围
             float endY = startP.Y;
-            int LonNum = (int)layerP.LonNum;
-            int LatNum = (int)layerP.LatNum;
             LonDistance = layerP.LonDistance;
             LatDistance = layerP.LatDistance;
             float startLon = layerP.StartLon;
@@ -885,7 +875,7 @@ namespace NumSection
         /// </summary>
         public void getCrossC(PointF startP, PointF endP, float k, float b)
         {
-            LayerJWPoints layerP = new LayerJWPoints();
+            LayerJWPoints layerP;
             if (ListFileValues[0] == null)
             {
                 return;
@@ -894,8 +884,6 @@ namespace NumSection
 
             float startX = startP.X;     // 将输入起点终点的坐标进行调整，调整为含有数据点的范围
             float endX = endP.X;
-            int LonNum = (int)layerP.LonNum;
-            int LatNum = (int)layerP.LatNum;
             LonDistance = layerP.LonDistance;
             LatDistance = layerP.LatDistance;
             float startLon = layerP.StartLon;
@@ -954,7 +942,7 @@ namespace NumSection
         /// </summary>
         public void getCrossB(PointF startP, PointF endP, float k, float b)
         {
-            LayerJWPoints layerP = new LayerJWPoints();
+            LayerJWPoints layerP;
             if (k == 0)
             {
                 return;
@@ -967,8 +955,6 @@ namespace NumSection
 
             float startY = startP.Y;     // 将输入起点终点的坐标进行调整，调整为含有数据点的范围
             float endY = endP.Y;
-            int LonNum = (int)layerP.LonNum;
-            int LatNum = (int)layerP.LatNum;
             LonDistance = layerP.LonDistance;
             LatDistance = layerP.LatDistance;
             float startLon = layerP.StartLon;
@@ -1039,8 +1025,6 @@ namespace NumSection
 
             float startY = startP.Y;     // 将输入起点终点的坐标进行调整，调整为含有数据点的范围
             float endY = endP.Y;
-            int LonNum = (int)layerP.LonNum;
-            int LatNum = (int)layerP.LatNum;
             LonDistance = layerP.LonDistance;
             LatDistance = layerP.LatDistance;
             float startLon = layerP.StartLon;
@@ -1097,8 +1081,6 @@ namespace NumSection
 
             float startX = startP.X;     // 将输入起点终点的坐标进行调整，调整为含有数据点的范围
             float endX = endP.X;
-            int LonNum = (int)layerP.LonNum;
-            int LatNum = (int)layerP.LatNum;
             LonDistance = layerP.LonDistance;
             LatDistance = layerP.LatDistance;
             float startLon = layerP.StartLon;

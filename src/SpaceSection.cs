@@ -252,12 +252,10 @@ namespace NumSection
         {
             // Only the first layer's grid metadata is used. All layers in ListValue are assumed to
             // share the same grid.
-            LayerJWPoints temp = new LayerJWPoints();
+            LayerJWPoints temp;
             float startLon;  //获取一条直线的起始经度
             float endLon;    //结束经度
             float Lon;
-            float num_x;       //x坐标上的要插值的点点数 
-            float num_y;       //y坐标上的要插值的点点数 
             float StartLon;  //数据起始经度
             float StartLat;  //数据起始纬度
             float EndLon;    //数据终止经度
@@ -273,8 +271,6 @@ namespace NumSection
             temp = (LayerJWPoints)ListValue[0];
             startLon = startP.X; //获取一条直线的起始经度
             endLon = endP.X;     //结束经度
-            num_x = temp.LonNum;       //x坐标上的要插值的点点数 
-            num_y = temp.LatNum;       //y坐标上的要插值的点点数 
             // These writes overwrite the class fields. The later interpolation call reads the
             // snapped MinLon and MinLat as its grid base.
             LonDistance = temp.LonDistance;
@@ -358,8 +354,6 @@ namespace NumSection
             float endLat;  //获取一条直线的起始纬度
             float startLat;//结束纬度
             float Lat;
-            float num_x;       //x坐标上的要插值的点点数 
-            float num_y;       //y坐标上的要插值的点点数 
             float StartLon;  //数据起始经度
             float StartLat;  //数据起始纬度
             float EndLon;    //数据终止经度
@@ -371,7 +365,6 @@ namespace NumSection
             // A zero slope would divide by zero in x = (y - b) / k below.
             if (k == 0)
                 return;
-            temp = new LayerJWPoints();
             if (ListValue[0] == null)
             {
                 return;
@@ -379,8 +372,6 @@ namespace NumSection
             temp = (LayerJWPoints)ListValue[0];
             endLat = endP.Y;  //获取一条直线的起始纬度
             startLat = startP.Y;//结束纬度
-            num_x = temp.LonNum;       //x坐标上的要插值的点点数 
-            num_y = temp.LatNum;       //y坐标上的要插值的点点数 
             LonDistance = temp.LonDistance;
             LatDistance = temp.LatDistance;
             StartLon = temp.StartLon;  //数据起始经度
@@ -452,12 +443,10 @@ namespace NumSection
         /// </summary>
         public void getCrossC(PointF startP, PointF endP, float k, float b)//值已响应
         {
-            LayerJWPoints temp = new LayerJWPoints();
+            LayerJWPoints temp;
             float startLon;  //获取一条直线的起始经度
             float endLon;    //结束经度
             float Lon;
-            float num_x;       //x坐标上的要插值的点点数 
-            float num_y;       //y坐标上的要插值的点点数 
             float StartLon;  //数据起始经度
             float StartLat;  //数据起始纬度
             float EndLon;    //数据终止经度
@@ -473,8 +462,6 @@ namespace NumSection
             temp = (LayerJWPoints)ListValue[0];
             startLon = startP.X; //获取一条直线的起始经度
             endLon = endP.X;     //结束经度
-            num_x = temp.LonNum;       //x坐标上的要插值的点点数 
-            num_y = temp.LatNum;       //y坐标上的要插值的点点数 
             LonDistance = temp.LonDistance;
             LatDistance = temp.LatDistance;
             StartLon = temp.StartLon;  //数据起始经度
@@ -542,8 +529,6 @@ namespace NumSection
             float endLat;  //获取一条直线的起始纬度
             float startLat;//结束纬度
             float Lat;
-            float num_x;       //x坐标上的要插值的点点数 
-            float num_y;       //y坐标上的要插值的点点数 
             float StartLon;  //数据起始经度
             float StartLat;  //数据起始纬度
             float EndLon;    //数据终止经度
@@ -554,7 +539,6 @@ namespace NumSection
             #region 取值，判断
             if (k == 0)
                 return;
-            temp = new LayerJWPoints();
             if (ListValue[0] == null)
             {
                 return;
@@ -562,8 +546,6 @@ namespace NumSection
             temp = (LayerJWPoints)ListValue[0];
             endLat = endP.Y;  //获取一条直线的起始纬度
             startLat = startP.Y;//结束纬度
-            num_x = temp.LonNum;       //x坐标上的要插值的点点数 
-            num_y = temp.LatNum;       //y坐标上的要插值的点点数 
             LonDistance = temp.LonDistance;
             LatDistance = temp.LatDistance;
             StartLon = temp.StartLon;  //数据起始经度
@@ -634,8 +616,6 @@ namespace NumSection
             float startLat;//获取一条直线的起始纬度
             float endLat;  //结束纬度
             float Lat;
-            float num_x;       //x坐标上的要插值的点点数 
-            float num_y;       //y坐标上的要插值的点点数 
             float StartLon;  //数据起始经度
             float StartLat;  //数据起始纬度
             float EndLon;    //数据终止经度
@@ -645,7 +625,6 @@ namespace NumSection
             // Only vertical lines are handled here, since every point reuses startP.X.
             if (startP.X != endP.X)
                 return;
-            temp = new LayerJWPoints();
             if (ListValue[0] == null)
             {
                 return;
@@ -653,8 +632,6 @@ namespace NumSection
             temp = (LayerJWPoints)ListValue[0];
             startLat = startP.Y;//获取一条直线的起始纬度
             endLat = endP.Y;  //结束纬度
-            num_x = temp.LonNum;       //x坐标上的要插值的点点数 
-            num_y = temp.LatNum;       //y坐标上的要插值的点点数 
             LonDistance = temp.LonDistance;
             LatDistance = temp.LatDistance;
             StartLon = temp.StartLon;  //数据起始经度
@@ -707,8 +684,6 @@ namespace NumSection
             float startLon;  //获取一条直线的起始经度
             float endLon;    //结束经度
             float Lon;
-            float num_x;       //x坐标上的要插值的点点数 
-            float num_y;       //y坐标上的要插值的点点数 
             float StartLon;  //数据起始经度
             float StartLat;  //数据起始纬度
             float EndLon;    //数据终止经度
@@ -718,7 +693,6 @@ namespace NumSection
             // Only horizontal lines are handled here, since every point reuses startP.Y.
             if (startP.Y != endP.Y)
                 return;
-            temp = new LayerJWPoints();
             if (ListValue[0] == null)
             {
                 return;
@@ -726,8 +700,6 @@ namespace NumSection
             temp = (LayerJWPoints)ListValue[0];
             startLon = startP.X; //获取一条直线的起始经度
             endLon = endP.X;     //结束经度
-            num_x = temp.LonNum;       //x坐标上的要插值的点点数 
-            num_y = temp.LatNum;       //y坐标上的要插值的点点数 
             LonDistance = temp.LonDistance;
             LatDistance = temp.LatDistance;
             StartLon = temp.StartLon;  //数据起始经度

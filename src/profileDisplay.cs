@@ -128,7 +128,6 @@ namespace NumSection
 		    drawFrame(grap);
 		
 		    Brush brush=new SolidBrush(Color.Black);
-		    Brush B=new SolidBrush(Color.FromArgb(231, 166, 160));
             Pen pen = new Pen(Color.Black, 2.0f);
 
 		    if (space != null && sProperty != null && sProperty.iniOK) {
@@ -145,7 +144,6 @@ namespace NumSection
 		           float longitude= ((JWPoint)space.ListSelectValuePoints[i]).Lon;
                     float latitude = ((JWPoint)space.ListSelectValuePoints[i]).Lat;
 		           string s = "经" + System.Math.Round(longitude, 1).ToString() +"\n纬"+ System.Math.Round(latitude, 1).ToString();
-		           SizeF sf = grap.MeasureString(s, new Font("宋体", 8, FontStyle.Regular));
                    if (i == 0) 
                    {
                        grap.DrawLine(pen, ((JWPoint)space.ListSelectValuePoints[i]).X,
@@ -256,7 +254,6 @@ namespace NumSection
 			 	PointF Y7=PointChange.LnPXYChange( pointRight,P,XMin,YMin,kx,ky);
 			 	
 			 	String StrPressure=Convert.ToString(PY[i]);
-			 	SizeF SF=grap.MeasureString(StrPressure,font);
 			 	
 			 	// Indices 0 and 10 are the frame edges (1060 and 75), so they get no tick or
 			 	// label. Changing the length of PY means changing these indices too.
