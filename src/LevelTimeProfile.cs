@@ -318,7 +318,6 @@ namespace NumSection
                      kx = (float)(XOYR.Width / (XMax - XMin));
                      ky = (float)(XOYR.Height / (YMin - YMax));
 
-                     PointF o = new PointF(XOYR.X, XOYR.Y + XOYR.Height);
                      Pen pp = new Pen(Color.Black, 1);
                      System.Drawing.Font labelFont = new System.Drawing.Font("宋体", (float)9, System.Drawing.FontStyle.Regular);
                     //坐标轴显示个数，且已经求出来，这个数目不可改变
@@ -473,7 +472,6 @@ namespace NumSection
           
    
             Font f = new Font("Times new Roman", 9);
-            float stepInfo = (maxValue - minValue) / (kind + 3);
             Brush brushN = new System.Drawing.SolidBrush(Color.Wheat);
             tGra.FillRectangle(brushN, new Rectangle(0, 0, cB.Width - 1, cB.Height - 1));
             brushN.Dispose();

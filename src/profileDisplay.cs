@@ -538,8 +538,6 @@ namespace NumSection
 		    g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 		    Font font = new Font("Times new Roman", 9);
 		
-		    float step = (numMax - numMin)/(sumlevel+3);
-		
 		    Brush B = new SolidBrush(Color.Wheat);
 		    g.FillRectangle( B, new Rectangle( 0, 0, cB.Width-1, cB.Height-1 )); 
 		    B.Dispose();
