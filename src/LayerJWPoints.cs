@@ -31,7 +31,7 @@ namespace NumSection
         public float numMax;
         public float numMin;
 
-        public string heigthLT;
+        public string heightLT;
 
         /// <summary>
         /// A linear search with exact float equality, so the coordinates must match the stored grid

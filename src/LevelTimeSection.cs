@@ -113,7 +113,7 @@ namespace NumSection
             // Only the name after the last backslash is parsed, and it must be exactly 12
             // characters long.
             string filename = filePathName.Substring(filePathName.LastIndexOf('\\') + 1, filePathName.Length - filePathName.LastIndexOf('\\') - 1); // 文件名称
-            DateTime dateBuff = new DateTime(1, 1, 1, 0, 0, 0);     // 文件的日期
+            DateTime runTime = new DateTime(1, 1, 1, 0, 0, 0);     // 文件的日期
             if (filename.Length != 12)
             {
                 return false;
@@ -121,23 +121,23 @@ namespace NumSection
             // Characters 0-1 are a two-digit year, 2-3 the month, 4-5 the day and 6-7 the hour.
             // Characters 9-11 are read later as an integer that breaks ties between files with the
             // same time.
-            string TestTime = filename.Substring(0, 2);
-            string TestMonth = filename.Substring(2, 2);
-            string TestDay = filename.Substring(4, 2);
-            string TestHour = filename.Substring(6, 2);
+            string strYear = filename.Substring(0, 2);
+            string strMonth = filename.Substring(2, 2);
+            string strDay = filename.Substring(4, 2);
+            string strHour = filename.Substring(6, 2);
             ////必须要有这一步，得到当前系统的设置，如地域语言等
             System.Globalization.Calendar c = System.Globalization.CultureInfo.InvariantCulture.Calendar;
             try
             {
                 // Two-digit years up to 50 are placed in the 2000s and the rest in the 1900s, so
                 // "49" gives 2049 and "51" gives 1951.
-                if (Convert.ToInt32(TestTime) <= 50)
+                if (Convert.ToInt32(strYear) <= 50)
                 {
-                    dateBuff = new DateTime(Convert.ToInt32(TestTime) + 2000, Convert.ToInt32(TestMonth), Convert.ToInt32(TestDay), Convert.ToInt32(TestHour), 0, 0);
+                    runTime = new DateTime(Convert.ToInt32(strYear) + 2000, Convert.ToInt32(strMonth), Convert.ToInt32(strDay), Convert.ToInt32(strHour), 0, 0);
                 }
                 else
                 {
-                    dateBuff = new DateTime(Convert.ToInt32(TestTime) + 1900, Convert.ToInt32(TestMonth), Convert.ToInt32(TestDay), Convert.ToInt32(TestHour), 0, 0);
+                    runTime = new DateTime(Convert.ToInt32(strYear) + 1900, Convert.ToInt32(strMonth), Convert.ToInt32(strDay), Convert.ToInt32(strHour), 0, 0);
                 }
             }
             catch
@@ -153,8 +153,8 @@ namespace NumSection
                 numSingleLayer = null;
                 return false;
             }
-            DateTime dateBuff2 = new DateTime(1, 1, 1, 0, 0, 0);    // 当前层时间
-            if (getDateFromFilename(filePathName, out dateBuff2) == false)
+            DateTime selectedTime = new DateTime(1, 1, 1, 0, 0, 0);    // 当前层时间
+            if (getDateFromFilename(filePathName, out selectedTime) == false)
             {
                 return false;
             }
@@ -174,16 +174,16 @@ namespace NumSection
                     // This reads the three characters after the last dot. Earlier files whose
                     // parsed time is before the selected file's own date are kept only when these
                     // characters are "000".
-                    string tmpstr3 = name.Substring(name.LastIndexOf('.')+1, 3);
-                    TimeSpan ts = dates - dateBuff2;
-                    TimeSpan ts2 = dates - dateBuff;
+                    string lead = name.Substring(name.LastIndexOf('.')+1, 3);
+                    TimeSpan ts = dates - selectedTime;
+                    TimeSpan ts2 = dates - runTime;
                     // Files at exactly the selected time (zero hours) match neither window. The
                     // selected file is present only through the seeding above.
                     if (ts.TotalHours <0 && Math.Abs(ts.TotalHours) <=formerHour)  //在选中文件之前取formerHour小时之内的文件
                     {
                         if(ts2.TotalHours<0)    // 比本小时小
                         {
-                            if (tmpstr3 == "000")    // 只取整小时文件
+                            if (lead == "000")    // 只取整小时文件
                             {
                                 FormerListFile.Add(name);   
                             }
@@ -506,8 +506,8 @@ namespace NumSection
             // When the line lies within 2 degrees of angle of the horizontal or the vertical, it
             // is snapped to exactly that. For example, from (100,30) to (110,30.3) the end becomes
             // (110,30).
-            float Mindis = (float)(Math.Atan2(Math.Min(Math.Abs(startP.X - endP.X), Math.Abs(startP.Y - endP.Y)), Math.Max(Math.Abs(startP.X - endP.X), Math.Abs(startP.Y - endP.Y))) * 180 / Math.PI);
-            if (Mindis <= 2.0f)     // 接近水平或垂直时进行调整，构造水平和垂直求交点
+            float axisAngle = (float)(Math.Atan2(Math.Min(Math.Abs(startP.X - endP.X), Math.Abs(startP.Y - endP.Y)), Math.Max(Math.Abs(startP.X - endP.X), Math.Abs(startP.Y - endP.Y))) * 180 / Math.PI);
+            if (axisAngle <= 2.0f)     // 接近水平或垂直时进行调整，构造水平和垂直求交点
             {
                 if (Math.Abs(startP.X - endP.X) <= Math.Abs(startP.Y - endP.Y))
                 {
@@ -676,7 +676,7 @@ namespace NumSection
                 {
                     layerpoint.EndLat = numSingle.MaxLatValue;
                 }
-                layerpoint.heigthLT = numSingle.layerHeightLT;
+                layerpoint.heightLT = numSingle.layerHeightLT;
                 layerpoint.time = numSingle.time;
                 layerpoint.LonNum = numSingle.LonNumValue;
                 layerpoint.LatNum = numSingle.LatNumValue;
@@ -1376,12 +1376,12 @@ namespace NumSection
             int xTotalHours = (int)Tspic.TotalHours;            
             for (int i = 0; i < ListFileValues.Count-1; i++)
             {
-                TimeSpan Tsbiaoba = ((LayerJWPoints)ListFileValues[i+1]).time - ((LayerJWPoints)ListFileValues[i]).time;
-                int ytotalHours = (int)Tsbiaoba.TotalHours;
+                TimeSpan TsLayer = ((LayerJWPoints)ListFileValues[i+1]).time - ((LayerJWPoints)ListFileValues[i]).time;
+                int layerHours = (int)TsLayer.TotalHours;
                 // If the first and last layers share a time, the method returns here and xju keeps
                 // its previous value.
                 if (xTotalHours == 0) return;
-                Listxju.Add(ytotalHours*XOYR.Width/xTotalHours);
+                Listxju.Add(layerHours*XOYR.Width/xTotalHours);
             }
             xju=(float[])Listxju.ToArray(typeof(float));
             Listxju.Clear();
