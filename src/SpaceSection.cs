@@ -261,7 +261,7 @@ namespace NumSection
             float EndLon;    //数据终止经度
             float EndLat;    //数据终止纬度
             PointF middleP; //中间节点
-            ArrayList listTmep;
+            ArrayList listTemp;
             int i;
             #region 取得数据
             if (ListValue[0] == null)
@@ -328,20 +328,20 @@ namespace NumSection
             #region 删除超出上下界的点
             // The survivors are copied back into the same ListPoints instance, not into a new
             // list.
-            listTmep = new ArrayList();
+            listTemp = new ArrayList();
             for (i = 0; i < ListPoints.Count; i++)
             {
                 if (((PointF)ListPoints[i]).Y <= EndLat && ((PointF)ListPoints[i]).Y >= StartLat)
                 {
-                    listTmep.Add(ListPoints[i]);
+                    listTemp.Add(ListPoints[i]);
                 }
             }
             ListPoints.Clear();
-            for (i = 0; i < listTmep.Count; i++)
+            for (i = 0; i < listTemp.Count; i++)
             {
-                ListPoints.Add(listTmep[i]);
+                ListPoints.Add(listTemp[i]);
             }
-            listTmep.Clear();
+            listTemp.Clear();
             #endregion
         }
         /// <summary>
@@ -359,7 +359,7 @@ namespace NumSection
             float EndLon;    //数据终止经度
             float EndLat;    //数据终止纬度
             PointF middleP; //中间节点
-            ArrayList listTmep;
+            ArrayList listTemp;
             int i;
             #region 取值,判断
             // A zero slope would divide by zero in x = (y - b) / k below.
@@ -422,20 +422,20 @@ namespace NumSection
             ListPoints.Reverse();
             #endregion
             #region 删除超出上下界的点
-            listTmep = new ArrayList();
+            listTemp = new ArrayList();
             for (i = 0; i < ListPoints.Count; i++)
             {
                 if (((PointF)ListPoints[i]).X <= EndLon && ((PointF)ListPoints[i]).X >= StartLon)
                 {
-                    listTmep.Add(ListPoints[i]);
+                    listTemp.Add(ListPoints[i]);
                 }
             }
             ListPoints.Clear();
-            for (i = 0; i < listTmep.Count; i++)
+            for (i = 0; i < listTemp.Count; i++)
             {
-                ListPoints.Add(listTmep[i]);
+                ListPoints.Add(listTemp[i]);
             }
-            listTmep.Clear();
+            listTemp.Clear();
             #endregion
         }
         /// <summary>
@@ -452,7 +452,7 @@ namespace NumSection
             float EndLon;    //数据终止经度
             float EndLat;    //数据终止纬度
             PointF middleP; //中间节点
-            ArrayList listTmep;
+            ArrayList listTemp;
             int i;
             #region 取得数据
             if (ListValue[0] == null)
@@ -504,20 +504,20 @@ namespace NumSection
                 }
             }
             #region 删除超出上下界的点
-            listTmep = new ArrayList();
+            listTemp = new ArrayList();
             for (i = 0; i < ListPoints.Count; i++)
             {
                 if (((PointF)ListPoints[i]).Y <= EndLat && ((PointF)ListPoints[i]).Y >= StartLat)
                 {
-                    listTmep.Add(ListPoints[i]);
+                    listTemp.Add(ListPoints[i]);
                 }
             }
             ListPoints.Clear();
-            for (i = 0; i < listTmep.Count; i++)
+            for (i = 0; i < listTemp.Count; i++)
             {
-                ListPoints.Add(listTmep[i]);
+                ListPoints.Add(listTemp[i]);
             }
-            listTmep.Clear();
+            listTemp.Clear();
             #endregion
         }
         /// <summary>
@@ -534,7 +534,7 @@ namespace NumSection
             float EndLon;    //数据终止经度
             float EndLat;    //数据终止纬度
             PointF middleP; //中间节点
-            ArrayList listTmep;
+            ArrayList listTemp;
             int i;
             #region 取值，判断
             if (k == 0)
@@ -591,20 +591,20 @@ namespace NumSection
             }
             #endregion
             #region 删除超出上下界的点
-            listTmep = new ArrayList();
+            listTemp = new ArrayList();
             for (i = 0; i < ListPoints.Count; i++)
             {
                 if (((PointF)ListPoints[i]).X <= EndLon && ((PointF)ListPoints[i]).X >= StartLon)
                 {
-                    listTmep.Add(ListPoints[i]);
+                    listTemp.Add(ListPoints[i]);
                 }
             }
             ListPoints.Clear();
-            for (i = 0; i < listTmep.Count; i++)
+            for (i = 0; i < listTemp.Count; i++)
             {
-                ListPoints.Add(listTmep[i]);
+                ListPoints.Add(listTemp[i]);
             }
-            listTmep.Clear();
+            listTemp.Clear();
             #endregion
         }
         /// <summary>
@@ -880,19 +880,19 @@ namespace NumSection
             // fills xju and yju.
             if (ListSelectValuePoints == null)
                 return;
-            float W, X0, YInterval, X, minH, maxH;
+            float W, X0, kx, ky, layerY, gap;
             W = (float)wholeLineDistance;
             X0 = 0;
-            YInterval = 0;
+            kx = 0;
             if ((W - X0) != 0)
             {
-                // YInterval is pixels per unit of along-line distance. When the line length is
+                // kx is pixels per unit of along-line distance. When the line length is
                 // zero it stays 0, and every point maps to the chart's left edge.
-                YInterval = (float)(XOYR.Width / (W - X0));
+                kx = (float)(XOYR.Width / (W - X0));
             }
-            // X is pixels per unit of natural-log pressure. For example, with a height of 400,
+            // ky is pixels per unit of natural-log pressure. For example, with a height of 400,
             // YMin 1000 and YMax 100, ln 1000 - ln 100 ≈ 2.303, giving about 173.7 px per unit.
-            X = (float)(XOYR.Height / (Math.Log(YMin) - Math.Log(YMax)));
+            ky = (float)(XOYR.Height / (Math.Log(YMin) - Math.Log(YMax)));
             // The chart origin is the bottom-left corner of the rectangle.
             PointF originalPoint = new PointF(XOYR.X, XOYR.Y + XOYR.Height);
             if (!(ListPoints != null && ListPoints.Count >= 1))
@@ -913,7 +913,7 @@ namespace NumSection
                 // clicked start point.
                 tempLength = (float)SectionGeometry.PointLength(startx, starty, ((JWPoint)ListSelectValuePoints[i]).Lon, ((JWPoint)ListSelectValuePoints[i]).Lat);
                 tp = new PointF(tempLength, (float)((JWPoint)ListSelectValuePoints[i]).height);
-                changePoint = PointChange.LnPXYChange(tp, originalPoint, X0, YMin, YInterval, X);
+                changePoint = PointChange.LnPXYChange(tp, originalPoint, X0, YMin, kx, ky);
                 ((JWPoint)ListSelectValuePoints[i]).X = changePoint.X;
                 ((JWPoint)ListSelectValuePoints[i]).Y = changePoint.Y;
                 i++;
@@ -925,9 +925,9 @@ namespace NumSection
             for (i = 0; i < ListValue.Count; i++)
             {
                 tp = new PointF(0, (float)((LayerJWPoints)ListValue[i]).height);
-                changePoint = PointChange.LnPXYChange(tp, originalPoint, X0, YMin, YInterval, X);
-                minH = changePoint.Y;
-                Listyju.Add(minH);
+                changePoint = PointChange.LnPXYChange(tp, originalPoint, X0, YMin, kx, ky);
+                layerY = changePoint.Y;
+                Listyju.Add(layerY);
             }
             // yju[0] holds the absolute pixel Y of the first layer. Each later entry is the offset
             // from the layer before it.
@@ -951,14 +951,14 @@ namespace NumSection
             {
                 tempLength = (float)SectionGeometry.PointLength(startx, starty, ((PointF)ListPoints[i]).X, ((PointF)ListPoints[i]).Y);
                 tp = new PointF(tempLength, 0);
-                changePoint = PointChange.LnPXYChange(tp, originalPoint, X0, YMin, YInterval, X);
+                changePoint = PointChange.LnPXYChange(tp, originalPoint, X0, YMin, kx, ky);
                 #region 循环得出X坐标的距离
                 tempLength = (float)SectionGeometry.PointLength(startx, starty, ((PointF)ListPoints[i + 1]).X, ((PointF)ListPoints[i + 1]).Y);
                 PointF tempPoint = new PointF(tempLength, 0);
-                PointF firChang = PointChange.LnPXYChange(tempPoint, originalPoint, X0, YMin, YInterval, X);
-                maxH = Math.Abs(changePoint.X - firChang.X);
+                PointF nextChangePoint = PointChange.LnPXYChange(tempPoint, originalPoint, X0, YMin, kx, ky);
+                gap = Math.Abs(changePoint.X - nextChangePoint.X);
                 #endregion
-                Listxju.Add(maxH);
+                Listxju.Add(gap);
             }
             xju = (float[])Listxju.ToArray(typeof(float));
             #endregion
