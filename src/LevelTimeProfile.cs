@@ -21,9 +21,9 @@ namespace NumSection
         /// <summary>   
         /// 实现向main窗口发送消息的接口程序   
         /// </summary>   
-        /// <param name="panelDisplosed">窗体显示还是隐藏</param>   
+        /// <param name="panelDisposed">窗体显示还是隐藏</param>   
         /// <param name="fromPanel">这个窗口对应的panelID</param>   
-        public void FireUIMessage(Boolean panelDisplosed, int fromPanel)
+        public void FireUIMessage(Boolean panelDisposed, int fromPanel)
         {
             if (disposePanel != null)
             {
@@ -31,7 +31,7 @@ namespace NumSection
                 {
                     GlobalRes.micapsLog.WriteLine("--调用接口通知主程序--关闭TlnP窗口" + DateTime.Now.ToLongTimeString() + "  " + fromPanel.ToString());
                 }
-                disposePanel(panelDisplosed, fromPanel);
+                disposePanel(panelDisposed, fromPanel);
             }
         }
         /// <summary>   
@@ -96,9 +96,9 @@ namespace NumSection
             {
                 return;
             }
-            if (time != null)
+            if (section != null)
             {
-                time.readAllFiles(filePathName, sProperty.向前时间, sProperty.向后时间, sProperty.时间间隔, sProperty.起始点经度, sProperty.起始点纬度, sProperty.终止点经度, sProperty.终止点纬度);
+                section.readAllFiles(filePathName, sProperty.向前时间, sProperty.向后时间, sProperty.时间间隔, sProperty.起始点经度, sProperty.起始点纬度, sProperty.终止点经度, sProperty.终止点纬度);
             }
 
         }
@@ -111,17 +111,17 @@ namespace NumSection
             //图片0长宽初始化
             initRectangle();
 
-            if (time != null && sProperty != null && sProperty.iniOK)
+            if (section != null && sProperty != null && sProperty.iniOK)
             {
                 //设置位置
-                time.getListPoints(Start, End);
+                section.getListPoints(Start, End);
                 //改变数据矩阵
-                if (!time.changeMatrix())
+                if (!section.changeMatrix())
                 {
                     return ;
                 }
                 //数据和坐标进行匹配
-                time.xyChange(XOYR);
+                section.xyChange(XOYR);
             }
          
 
@@ -148,41 +148,41 @@ namespace NumSection
             //用于画X轴点刻度的小紧头
             Pen p = new Pen(Color.Black, 2);
             
-            if (time != null && sProperty != null && sProperty.iniOK)
+            if (section != null && sProperty != null && sProperty.iniOK)
             {
 
                 // xychangeflg guards against drawing data that has not yet been mapped to pixel
                 // coordinates; the frame and axes are still shown.
-                if (time.ListSelectValuePoints == null || time.ListSelectValuePoints.Count < 1 ||
-                    !time.xychangeflg)
+                if (section.ListSelectValuePoints == null || section.ListSelectValuePoints.Count < 1 ||
+                    !section.xychangeflg)
                 {
                     profilePicture.Refresh();
                     return;
                 }
 
-                int commit = 0;
-                int commit2 = 0;
+                int lastTick = 0;
+                int lastLabel = 0;
                 //绘制横坐标
 
 
-                for (int i=0; i < time.ListSelectValuePoints.Count; i++)
+                for (int i=0; i < section.ListSelectValuePoints.Count; i++)
                 {
                     // The label is the two-digit year, month, a line break, then day and hour, for
                     // example 2015-07-03 08h gives "15年7月" over "3日8时".
-                    String ss = Convert.ToString(((JWPointLT)time.ListSelectValuePoints[i]).time.Year.ToString().Substring(2, 2) + "年" + ((JWPointLT)time.ListSelectValuePoints[i]).time.Month + "月\n" + ((JWPointLT)time.ListSelectValuePoints[i]).time.Day + "日" + ((JWPointLT)time.ListSelectValuePoints[i]).time.Hour + "时");
+                    String ss = Convert.ToString(((JWPointLT)section.ListSelectValuePoints[i]).time.Year.ToString().Substring(2, 2) + "年" + ((JWPointLT)section.ListSelectValuePoints[i]).time.Month + "月\n" + ((JWPointLT)section.ListSelectValuePoints[i]).time.Day + "日" + ((JWPointLT)section.ListSelectValuePoints[i]).time.Hour + "时");
                     if (i == 0)
                     {
-                        grap.DrawLine(p, ((JWPointLT)time.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 2, ((JWPointLT)time.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 10);
+                        grap.DrawLine(p, ((JWPointLT)section.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 2, ((JWPointLT)section.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 10);
                     }
                     else
                     {
                         // A tick mark is drawn only when this point lies more than 40 pixels from
                         // the last point that got a tick, so dense time steps do not crowd the
-                        // axis. commit holds the index of that last ticked point.
-                        if (SectionGeometry.PointLength(((JWPointLT)time.ListSelectValuePoints[i]).X, ((JWPointLT)time.ListSelectValuePoints[i]).Y, ((JWPointLT)time.ListSelectValuePoints[commit]).X, ((JWPointLT)time.ListSelectValuePoints[commit]).Y) > 40)
+                        // axis. lastTick holds the index of that last ticked point.
+                        if (SectionGeometry.PointLength(((JWPointLT)section.ListSelectValuePoints[i]).X, ((JWPointLT)section.ListSelectValuePoints[i]).Y, ((JWPointLT)section.ListSelectValuePoints[lastTick]).X, ((JWPointLT)section.ListSelectValuePoints[lastTick]).Y) > 40)
                         {
-                            grap.DrawLine(p, ((JWPointLT)time.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 2, ((JWPointLT)time.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 10);
-                            commit = i;
+                            grap.DrawLine(p, ((JWPointLT)section.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 2, ((JWPointLT)section.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 10);
+                            lastTick = i;
                         }
                     }
 
@@ -190,7 +190,7 @@ namespace NumSection
                     // Each time label is drawn in a coordinate system whose origin is this point's
                     // X, 5 pixels below the frame, so the fixed offset (-25, 5) places the text
                     // just under the tick.
-                    matrix.Translate(((JWPointLT)time.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 5);
+                    matrix.Translate(((JWPointLT)section.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 5);
                     grap.Transform = matrix;
 
                     if (i == 0)
@@ -199,20 +199,20 @@ namespace NumSection
                     }
                     else
                     {
-                        // Labels are thinned the same way as ticks, but commit2 is tracked
+                        // Labels are thinned the same way as ticks, but lastLabel is tracked
                         // separately so a label's spacing is measured from the last labelled
                         // point, not from the last tick.
-                        if (SectionGeometry.PointLength(((JWPointLT)time.ListSelectValuePoints[i]).X, ((JWPointLT)time.ListSelectValuePoints[i]).Y, ((JWPointLT)time.ListSelectValuePoints[commit2]).X, ((JWPointLT)time.ListSelectValuePoints[commit2]).Y) > 40)
+                        if (SectionGeometry.PointLength(((JWPointLT)section.ListSelectValuePoints[i]).X, ((JWPointLT)section.ListSelectValuePoints[i]).Y, ((JWPointLT)section.ListSelectValuePoints[lastLabel]).X, ((JWPointLT)section.ListSelectValuePoints[lastLabel]).Y) > 40)
                         {
                             grap.DrawString(ss, sProperty.字体字号, brush, -25, 5);
-                            commit2 = i;
+                            lastLabel = i;
                         }
                     
                     }
                     // Undoes the translation applied above so the next label starts from an
                     // untranslated transform; the matrix is disposed only after grap.Transform has
                     // taken its values.
-                    matrix.Translate(-((JWPointLT)time.ListSelectValuePoints[i]).X, -(XOYR.Y + XOYR.Height + 5));
+                    matrix.Translate(-((JWPointLT)section.ListSelectValuePoints[i]).X, -(XOYR.Y + XOYR.Height + 5));
                     grap.Transform = matrix;
                     matrix.Dispose();
 
@@ -221,13 +221,13 @@ namespace NumSection
                  //要求转换后的矩阵完好
                
                 isoline.property = sProperty;
-                isoline.isoLineLT(grap, time.ListSelectValuePoints, time.xju, time.yju, time.numMin, time.numMax, Co.AColor);
+                isoline.isoLineLT(grap, section.ListSelectValuePoints, section.xju, section.yju, section.numMin, section.numMax, Co.AColor);
 
                 //设置绘制点
                 if (sProperty.点显示)
                 {
                     Pen pp = new Pen(sProperty.点画笔颜色, 2);
-                    Circle.DrawCircle(grap, pp, time.ListSelectValuePoints, 2);
+                    Circle.DrawCircle(grap, pp, section.ListSelectValuePoints, 2);
                 }
 
       
@@ -252,7 +252,7 @@ namespace NumSection
         //实例化指示剖面值域和进度iniOK
         public LevelTimeProperty sProperty;
         //所有历史文件
-        private LevelTimeSection time;
+        private LevelTimeSection section;
         /// <summary>
         /// 绘剖面外框和剖面范围坐标值
         /// </summary>
@@ -267,19 +267,19 @@ namespace NumSection
             if (sProperty != null && sProperty.标题显示)
             {
 
-                string str1 = "", str2 = "";
-                if (time != null && sProperty != null && sProperty.iniOK)
+                string levelName = "", elementName = "";
+                if (section != null && sProperty != null && sProperty.iniOK)
                 {
-                    if (time.ListSelectValuePoints != null && time.ListSelectValuePoints.Count >= 1)
+                    if (section.ListSelectValuePoints != null && section.ListSelectValuePoints.Count >= 1)
                     {
                         //标题从文件名中获取
                         string tmp = filePathName.Substring(0, filePathName.LastIndexOf('\\'));
-                        str1 = tmp.Substring(tmp.LastIndexOf('\\') + 1, tmp.Length - tmp.LastIndexOf('\\') - 1);
+                        levelName = tmp.Substring(tmp.LastIndexOf('\\') + 1, tmp.Length - tmp.LastIndexOf('\\') - 1);
                         tmp = tmp.Substring(0, tmp.LastIndexOf('\\'));
-                        str2 = tmp.Substring(tmp.LastIndexOf('\\') + 1, tmp.Length - tmp.LastIndexOf('\\') - 1);
+                        elementName = tmp.Substring(tmp.LastIndexOf('\\') + 1, tmp.Length - tmp.LastIndexOf('\\') - 1);
                     }
                 }
-                String str ="要素" + str2 + "  高度" + str1;
+                String str ="要素" + elementName + "  高度" + levelName;
                 Title.DrawCaption(grap, r1, str, ptmp, 3);
 
                 //绘X轴单位              
@@ -295,11 +295,11 @@ namespace NumSection
            
             }
            
-            if (time != null && time.ListSelectValuePoints != null  && time.ListSelectValuePoints.Count >= 1
-                 && time.ListFileValues != null && time.ListFileValues.Count >=1)
+            if (section != null && section.ListSelectValuePoints != null  && section.ListSelectValuePoints.Count >= 1
+                 && section.ListFileValues != null && section.ListFileValues.Count >=1)
             {
-                 PointF s = new PointF(((JWPointLT)time.ListSelectValuePoints[0]).Lon, ((JWPointLT)time.ListSelectValuePoints[0]).Lat);  //起始点
-                 PointF e = new PointF(((JWPointLT)time.ListSelectValuePoints[time.ListSelectValuePoints.Count-1]).Lon, ((JWPointLT)time.ListSelectValuePoints[time.ListSelectValuePoints.Count-1]).Lat);  //显示坐标点
+                 PointF s = new PointF(((JWPointLT)section.ListSelectValuePoints[0]).Lon, ((JWPointLT)section.ListSelectValuePoints[0]).Lat);  //起始点
+                 PointF e = new PointF(((JWPointLT)section.ListSelectValuePoints[section.ListSelectValuePoints.Count-1]).Lon, ((JWPointLT)section.ListSelectValuePoints[section.ListSelectValuePoints.Count-1]).Lat);  //显示坐标点
                if (e != s && setSEflg)
                {
                    YMax = 0;
@@ -327,11 +327,11 @@ namespace NumSection
                      for (int i = 0; i < 8; i++)
                      {
                          //经度
-                         float tmpY = s.X - (s.X - e.X) * i / 7;
+                         float lon = s.X - (s.X - e.X) * i / 7;
                          //纬度
-                         float tmpY2 = s.Y - (s.Y - e.Y) * i / 7;
+                         float lat = s.Y - (s.Y - e.Y) * i / 7;
                          //y坐标
-                         PY[i] = "经" + ((float)Math.Round((float)tmpY, 1)).ToString() + "\n纬" + ((float)Math.Round((float)tmpY2, 1)).ToString();
+                         PY[i] = "经" + ((float)Math.Round((float)lon, 1)).ToString() + "\n纬" + ((float)Math.Round((float)lat, 1)).ToString();
                      }
                      // Label t sits at XOYR.Y + t*Height/7, so the first label is on the top edge
                      // and the last on the bottom edge, matching the seven intervals above.
@@ -385,12 +385,12 @@ namespace NumSection
         /// <param name="filepathname">参照数据文件名</param>
         public void init(string filepathname)
         {
-            if (time != null)
+            if (section != null)
             {
-                ((IDisposable)time).Dispose();
-                time = null;
+                ((IDisposable)section).Dispose();
+                section = null;
             }
-            time = new LevelTimeSection();
+            section = new LevelTimeSection();
             filePathName = filepathname;
         }
 
@@ -435,8 +435,8 @@ namespace NumSection
             cB.Height = colorLegend1.Height;
            
       
-            if (time == null || sProperty == null || !sProperty.iniOK ||
-                 time.ListSelectValuePoints == null || time.ListSelectValuePoints.Count < 1)
+            if (section == null || sProperty == null || !sProperty.iniOK ||
+                 section.ListSelectValuePoints == null || section.ListSelectValuePoints.Count < 1)
             {
                 cB.colorBarBitmap = null;
                 colorLegend1.Refresh();
@@ -447,17 +447,17 @@ namespace NumSection
             // With fewer than one contour line there are no colour grades to draw, so the previous
             // legend bitmap is left in place.
             if (sProperty.等值线的线数 < 1) return;
-            float minValue = time.numMin;
-            float maxValue = time.numMax;
+            float minValue = section.numMin;
+            float maxValue = section.numMax;
 
-           int minKind = 0;
-           int step = sProperty.等值线的线数 - 3;
+           int removeGradesHigh = 0;
+           int removeGradesLow = sProperty.等值线的线数 - 3;
 
-           int kind = sProperty.等值线的线数;
+           int sumlevel = sProperty.等值线的线数;
  
-            // The palette must hold exactly step + 3 colours, which equals 等值线的线数; with any other
+            // The palette must hold exactly removeGradesLow + 3 colours, which equals 等值线的线数; with any other
             // count the legend is cleared instead of being drawn with mismatched colours.
-            if (Co == null || Co.AColor == null || Co.AColor.Count != (step - minKind + 3) || cB == null)
+            if (Co == null || Co.AColor == null || Co.AColor.Count != (removeGradesLow - removeGradesHigh + 3) || cB == null)
             {
                 cB.colorBarBitmap = null;
                 colorLegend1.Refresh();
@@ -465,7 +465,7 @@ namespace NumSection
             }
             // The 30 pixels left over give a 15-pixel margin on each side. For a 588-pixel legend
             // with 13 lines, each swatch is (588-30)/16 = 34 pixels wide.
-            int rectWidth = (cB.Width - 30) / (kind + 3);
+            int rectWidth = (cB.Width - 30) / (sumlevel + 3);
             Bitmap map = new Bitmap(cB.Width, cB.Height);
             Graphics tGra = System.Drawing.Graphics.FromImage(map);
             tGra.SmoothingMode = SmoothingMode.HighQuality;
@@ -475,18 +475,18 @@ namespace NumSection
             Brush brushN = new System.Drawing.SolidBrush(Color.Wheat);
             tGra.FillRectangle(brushN, new Rectangle(0, 0, cB.Width - 1, cB.Height - 1));
             brushN.Dispose();
-            for (int i = minKind; i < step + 3; ++i)
+            for (int i = removeGradesHigh; i < removeGradesLow + 3; ++i)
             {
 
-               brushN = new System.Drawing.SolidBrush((Color)Co.AColor[i - minKind]);
-               tGra.FillRectangle(brushN, new Rectangle(15 + (i - minKind) * rectWidth, 2, rectWidth, 13));
+               brushN = new System.Drawing.SolidBrush((Color)Co.AColor[i - removeGradesHigh]);
+               tGra.FillRectangle(brushN, new Rectangle(15 + (i - removeGradesHigh) * rectWidth, 2, rectWidth, 13));
                brushN.Dispose();
               
                // Only every fourth swatch gets a value label. The value is minValue +
-               // (max-min)*i/kind, so with min 0, max 26 and kind 13, swatch 4 is labelled 8.
+               // (max-min)*i/sumlevel, so with min 0, max 26 and sumlevel 13, swatch 4 is labelled 8.
                if (i % 4 == 0)
                {
-                   tGra.DrawString(Math.Round((double)(minValue + (maxValue - minValue) * i / kind), 1).ToString(), f, Brushes.Black, new PointF(5 + (i - minKind) * rectWidth, 13));
+                   tGra.DrawString(Math.Round((double)(minValue + (maxValue - minValue) * i / sumlevel), 1).ToString(), f, Brushes.Black, new PointF(5 + (i - removeGradesHigh) * rectWidth, 13));
                }
             }
             tGra.Dispose();
@@ -586,18 +586,18 @@ namespace NumSection
         private void propertyGrid1_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
         {
 
-            if (time != null && sProperty != null && sProperty.iniOK)
+            if (section != null && sProperty != null && sProperty.iniOK)
             {
                 // Changing the time span or interval needs a fresh section object and a full
                 // re-read, because the set of files differs. Other edits only redraw.
                 if (e.ChangedItem.Label.ToString() == "向前时间" || e.ChangedItem.Label.ToString() == "向后时间" || e.ChangedItem.Label.ToString() == "时间间隔")
                 {
-                    if (time != null)
+                    if (section != null)
                     {
-                        ((IDisposable)time).Dispose();
-                        time = null;
+                        ((IDisposable)section).Dispose();
+                        section = null;
                     }
-                    time = new LevelTimeSection();
+                    section = new LevelTimeSection();
                     readFile();
                     prepareData();
                 }
@@ -715,9 +715,9 @@ namespace NumSection
         {
             g.Clear(Color.White);
             initRectangle();
-            if (time != null && sProperty != null && sProperty.iniOK)
+            if (section != null && sProperty != null && sProperty.iniOK)
             {
-                time.xyChange(XOYR);
+                section.xyChange(XOYR);
                 drawUpProfile(g);
             }
             else
@@ -746,10 +746,10 @@ namespace NumSection
                 bmp.Dispose();
             }
 
-            // time is disposed after the base form, and whether or not disposing is true.
-            if (time != null)
+            // section is disposed after the base form, and whether or not disposing is true.
+            if (section != null)
             {
-                ((IDisposable)time).Dispose();
+                ((IDisposable)section).Dispose();
             }
         }
 

@@ -193,7 +193,7 @@ namespace NumSection
 
 		public event nmc.micaps3.UIPanel disposePanel;
 		// 调用延迟绑定的代理，发布消息
-		public void FireUIMessage(bool panelDisplosed, int fromPanel)
+		public void FireUIMessage(bool panelDisposed, int fromPanel)
 		{
 			if(disposePanel != null)
 			{
@@ -202,7 +202,7 @@ namespace NumSection
 					nmc.micaps3.GlobalRes.micapsLog.WriteLine("--调用接口通知主程序--关闭窗口"+System.DateTime.Now.ToLongTimeString()+"  "+fromPanel.ToString()); 
 				}
 				//把消息用参数发送出去
-				disposePanel(panelDisplosed,fromPanel);
+				disposePanel(panelDisposed,fromPanel);
 			}
 		}
 

@@ -74,10 +74,10 @@ namespace NumSection
 		             // The path is split into the directory two levels above the file and the bare
 		             // file name, which is the form space.readFile takes. The path must contain at
 		             // least two backslashes, otherwise Substring throws.
-		             String datastr1 = filePathName.Substring(0,filePathName.LastIndexOf('\\'));
-		            datastr1 = datastr1.Substring(0, datastr1.LastIndexOf('\\'));
-		            String datastr2 = filePathName.Substring(filePathName.LastIndexOf('\\') + 1,filePathName.Length - filePathName.LastIndexOf('\\') - 1);
-		            space.readFile(datastr1,datastr2, sProperty.起始点经度, sProperty.起始点纬度, sProperty.终止点经度, sProperty.终止点纬度);
+		             String elementDir = filePathName.Substring(0,filePathName.LastIndexOf('\\'));
+		            elementDir = elementDir.Substring(0, elementDir.LastIndexOf('\\'));
+		            String fileName = filePathName.Substring(filePathName.LastIndexOf('\\') + 1,filePathName.Length - filePathName.LastIndexOf('\\') - 1);
+		            space.readFile(elementDir,fileName, sProperty.起始点经度, sProperty.起始点纬度, sProperty.终止点经度, sProperty.终止点纬度);
 		        }
 		    }
 		}
@@ -137,8 +137,8 @@ namespace NumSection
 		            profilePicture.Refresh();
 		            return;
 		        }
-		        int j = 0;
-                int k = 0;
+		        int lastTick = 0;
+                int lastLabel = 0;
 		        for (int i = 0; i < space.ListSelectValuePoints.Count; i++) 
                 {
 		           float longitude= ((JWPoint)space.ListSelectValuePoints[i]).Lon;
@@ -154,18 +154,18 @@ namespace NumSection
                    else 
                    {
                        // A tick is drawn only when the point is more than 40 px from the last
-                       // point that got one. j tracks that point, so crowded sample points along
+                       // point that got one. lastTick tracks that point, so crowded sample points along
                        // the section do not overlap.
                        if (SectionGeometry.PointLength(((JWPoint)space.ListSelectValuePoints[i]).X,
                                                       ((JWPoint)space.ListSelectValuePoints[i]).Y,
-                                                      ((JWPoint)space.ListSelectValuePoints[j]).X,
-                                                      ((JWPoint)space.ListSelectValuePoints[j]).Y) > 40) 
+                                                      ((JWPoint)space.ListSelectValuePoints[lastTick]).X,
+                                                      ((JWPoint)space.ListSelectValuePoints[lastTick]).Y) > 40) 
                        {
                            grap.DrawLine(pen, ((JWPoint)space.ListSelectValuePoints[i]).X,
                                              XOYR.Y + XOYR.Height + 2,
                                              ((JWPoint)space.ListSelectValuePoints[i]).X,
                                              XOYR.Y + XOYR.Height + 10);
-                           j = i;
+                           lastTick = i;
                        }
                    }
 		           // The label is positioned through a translation to the tick position. It is
@@ -180,16 +180,16 @@ namespace NumSection
                    }
                    else 
                    {
-                       // This repeats the 40 px spacing test for the text labels, using k as the
+                       // This repeats the 40 px spacing test for the text labels, using lastLabel as the
                        // last labelled point. It matches the tick test, so every label sits under
                        // a tick.
                        if (SectionGeometry.PointLength(((JWPoint)space.ListSelectValuePoints[i]).X,
                                                       ((JWPoint)space.ListSelectValuePoints[i]).Y,
-                                                      ((JWPoint)space.ListSelectValuePoints[k]).X,
-                                                      ((JWPoint)space.ListSelectValuePoints[k]).Y) > 40) 
+                                                      ((JWPoint)space.ListSelectValuePoints[lastLabel]).X,
+                                                      ((JWPoint)space.ListSelectValuePoints[lastLabel]).Y) > 40) 
                        {
                            grap.DrawString(s, sProperty.字体字号, brush, -25, 5);
-                           k = i;
+                           lastLabel = i;
                        }
                    }
 		           mat.Translate(-((JWPoint)space.ListSelectValuePoints[i]).X, -(XOYR.Y + XOYR.Height + 5));
@@ -250,18 +250,18 @@ namespace NumSection
 			 	PointF pointLeft=new PointF(0,PY[i]);
 			 	PointF pointRight=new PointF(XOYR.Width,PY[i]);
 			 	
-			 	PointF Y8=PointChange.LnPXYChange( pointLeft,P,XMin,YMin,kx,ky);
-			 	PointF Y7=PointChange.LnPXYChange( pointRight,P,XMin,YMin,kx,ky);
+			 	PointF leftTick=PointChange.LnPXYChange( pointLeft,P,XMin,YMin,kx,ky);
+			 	PointF rightTick=PointChange.LnPXYChange( pointRight,P,XMin,YMin,kx,ky);
 			 	
 			 	String StrPressure=Convert.ToString(PY[i]);
 			 	
 			 	// Indices 0 and 10 are the frame edges (1060 and 75), so they get no tick or
 			 	// label. Changing the length of PY means changing these indices too.
 			 	if (!(i==0||i==10)) {
-			 	grap.DrawString(StrPressure ,font,Brushes.Black,Y8.X-30,Y8.Y-5);
-			 	grap.DrawString(StrPressure ,font,Brushes.Black,Y7.X+5,Y7.Y-5);
-			 	grap.DrawLine(pen,Y8.X-4,Y8.Y,Y8.X+4,Y8.Y);
-			 	grap.DrawLine(pen,Y7.X-4,Y7.Y,Y7.X+4,Y7.Y);
+			 	grap.DrawString(StrPressure ,font,Brushes.Black,leftTick.X-30,leftTick.Y-5);
+			 	grap.DrawString(StrPressure ,font,Brushes.Black,rightTick.X+5,rightTick.Y-5);
+			 	grap.DrawLine(pen,leftTick.X-4,leftTick.Y,leftTick.X+4,leftTick.Y);
+			 	grap.DrawLine(pen,rightTick.X-4,rightTick.Y,rightTick.X+4,rightTick.Y);
 			 }
 			 }
 			font.Dispose();

@@ -115,11 +115,11 @@ public class WindowTests
         Open(form, WriteSampleData());
         form.Show();
         PropertyGrid grid = (PropertyGrid)typeof(LevelTimeProfile).GetField("propertyGrid1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        FieldInfo time = typeof(LevelTimeProfile).GetField("time", BindingFlags.NonPublic | BindingFlags.Instance);
-        Assert.Equal(5, ((LevelTimeSection)time.GetValue(form)).ListFileValues.Count);
+        FieldInfo section = typeof(LevelTimeProfile).GetField("section", BindingFlags.NonPublic | BindingFlags.Instance);
+        Assert.Equal(5, ((LevelTimeSection)section.GetValue(form)).ListFileValues.Count);
 
         Edit(grid, "时间间隔", 12);
-        Assert.Equal(3, ((LevelTimeSection)time.GetValue(form)).ListFileValues.Count);
+        Assert.Equal(3, ((LevelTimeSection)section.GetValue(form)).ListFileValues.Count);
 
         Edit(grid, "等值线的线数", 8);
         Assert.Equal(13, form.sProperty.等值线的线数);
