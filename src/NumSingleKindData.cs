@@ -23,7 +23,7 @@ namespace NumSection
         /// 读取天气文件名
         /// </summary>
         /// <returns></returns>
-        public bool getWeathertFolderNames()
+        public bool getWeatherFolderNames()
         {
             ListWeatherFolderNames = new ArrayList();
             try

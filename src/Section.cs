@@ -355,7 +355,7 @@ namespace NumSection
             string strMonth = "";
             string strDay = "";
             string strHour = "";
-            int forcastHour = 0;
+            int forecastHour = 0;
             strYear = (filename2.Substring(0, 2));
             strMonth = (filename2.Substring(2, 2));
             strDay = (filename2.Substring(4, 2));
@@ -366,7 +366,7 @@ namespace NumSection
             Calendar cal = CultureInfo.InvariantCulture.Calendar;
             try
             {
-                forcastHour = Convert.ToInt32((filename2.Substring((9), 3)));
+                forecastHour = Convert.ToInt32((filename2.Substring((9), 3)));
                 // Two-digit years above 50 fall in the 1900s, and the rest fall in the 2000s. 51
                 // becomes 1951, and 50 becomes 2050.
                 if (Convert.ToInt32(strYear) > 50)
@@ -377,7 +377,7 @@ namespace NumSection
                         Convert.ToInt32(strDay), Convert.ToInt32(strHour), 0, 0);
                     // The forecast lead is added to the issue time. For example, 23071508 with 024
                     // gives 2023-07-16 08:00, and the day rolls over correctly.
-                    fileDateTime = cal.AddHours(fileDateTime, forcastHour);
+                    fileDateTime = cal.AddHours(fileDateTime, forecastHour);
 
                 }
                 else
@@ -385,7 +385,7 @@ namespace NumSection
                     fileDateTime =
                         new DateTime(Convert.ToInt32(strYear) + 2000, Convert.ToInt32(strMonth),
                         Convert.ToInt32(strDay), Convert.ToInt32(strHour), 0, 0);
-                    fileDateTime = cal.AddHours(fileDateTime, forcastHour);
+                    fileDateTime = cal.AddHours(fileDateTime, forecastHour);
                 }
                 return true;
             }
