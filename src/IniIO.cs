@@ -80,7 +80,7 @@ namespace NumSection
             //字体名
             ListSection.Add("经纬度字体设置");
             ListKey.Add("name");
-            ListValue.Add(pro.字体字号.Name.ToString());
+            ListValue.Add(pro.字体字号.Name);
 
             //字号
             ListSection.Add("经纬度字体设置");
@@ -120,7 +120,7 @@ namespace NumSection
         {
             // Single-station sections have only the common settings, so this is just the shared
             // writer.
-            if (setSectionIni(path, (Property)sProperty))
+            if (setSectionIni(path, sProperty))
                 return true;
             else
                 return false;
@@ -134,7 +134,7 @@ namespace NumSection
         /// <returns></returns>
         static public bool setIni(string path,TimeProperty sProperty)
         {
-            if (!setSectionIni(path, (Property)sProperty))
+            if (!setSectionIni(path, sProperty))
                 return false;
             Ini ini = new Ini(path);
             ArrayList ListSection = new ArrayList();
@@ -183,7 +183,7 @@ namespace NumSection
         /// <returns></returns>
         static public bool setIni(string path,LevelTimeProperty sProperty)
         {
-            if (!setSectionIni(path, (Property)sProperty))
+            if (!setSectionIni(path, sProperty))
                 return false;
             Ini ini = new Ini(path);
             ArrayList ListSection = new ArrayList();

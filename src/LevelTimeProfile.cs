@@ -169,7 +169,7 @@ namespace NumSection
                 {
                     // The label is the two-digit year, month, a line break, then day and hour, for
                     // example 2015-07-03 08h gives "15年7月" over "3日8时".
-                    String ss = Convert.ToString(((JWPointLT)section.ListSelectValuePoints[i]).time.Year.ToString().Substring(2, 2) + "年" + ((JWPointLT)section.ListSelectValuePoints[i]).time.Month + "月\n" + ((JWPointLT)section.ListSelectValuePoints[i]).time.Day + "日" + ((JWPointLT)section.ListSelectValuePoints[i]).time.Hour + "时");
+                    String ss = ((JWPointLT)section.ListSelectValuePoints[i]).time.Year.ToString().Substring(2, 2) + "年" + ((JWPointLT)section.ListSelectValuePoints[i]).time.Month + "月\n" + ((JWPointLT)section.ListSelectValuePoints[i]).time.Day + "日" + ((JWPointLT)section.ListSelectValuePoints[i]).time.Hour + "时";
                     if (i == 0)
                     {
                         grap.DrawLine(p, ((JWPointLT)section.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 2, ((JWPointLT)section.ListSelectValuePoints[i]).X, XOYR.Y + XOYR.Height + 10);
@@ -315,11 +315,11 @@ namespace NumSection
                          //数据太少不足以划平面图
                          return;
                      }
-                     kx = (float)(XOYR.Width / (XMax - XMin));
-                     ky = (float)(XOYR.Height / (YMin - YMax));
+                     kx = XOYR.Width / (XMax - XMin);
+                     ky = XOYR.Height / (YMin - YMax);
 
                      Pen pp = new Pen(Color.Black, 1);
-                     System.Drawing.Font labelFont = new System.Drawing.Font("宋体", (float)9, System.Drawing.FontStyle.Regular);
+                     System.Drawing.Font labelFont = new System.Drawing.Font("宋体", 9, System.Drawing.FontStyle.Regular);
                     //坐标轴显示个数，且已经求出来，这个数目不可改变
                      PY = new string[8];  //纵坐标值测值
                      // Eight labels split the start-to-end line into seven equal steps. Label 0 is
@@ -331,11 +331,11 @@ namespace NumSection
                          //纬度
                          float lat = s.Y - (s.Y - e.Y) * i / 7;
                          //y坐标
-                         PY[i] = "经" + ((float)Math.Round((float)lon, 1)).ToString() + "\n纬" + ((float)Math.Round((float)lat, 1)).ToString();
+                         PY[i] = "经" + ((float)Math.Round(lon, 1)).ToString() + "\n纬" + ((float)Math.Round(lat, 1)).ToString();
                      }
                      // Label t sits at XOYR.Y + t*Height/7, so the first label is on the top edge
                      // and the last on the bottom edge, matching the seven intervals above.
-                     float dh = (float)(XOYR.Height / 7);
+                     float dh = XOYR.Height / 7;
                      for (int t = 0; t < 8; t++)
                      {
                          //左侧刻度点
@@ -387,7 +387,7 @@ namespace NumSection
         {
             if (section != null)
             {
-                ((IDisposable)section).Dispose();
+                section.Dispose();
                 section = null;
             }
             section = new LevelTimeSection();
@@ -486,7 +486,7 @@ namespace NumSection
                // (max-min)*i/sumlevel, so with min 0, max 26 and sumlevel 13, swatch 4 is labelled 8.
                if (i % 4 == 0)
                {
-                   tGra.DrawString(Math.Round((double)(minValue + (maxValue - minValue) * i / sumlevel), 1).ToString(), f, Brushes.Black, new PointF(5 + (i - removeGradesHigh) * rectWidth, 13));
+                   tGra.DrawString(Math.Round(minValue + (maxValue - minValue) * i / sumlevel, 1).ToString(), f, Brushes.Black, new PointF(5 + (i - removeGradesHigh) * rectWidth, 13));
                }
             }
             tGra.Dispose();
@@ -590,18 +590,18 @@ namespace NumSection
             {
                 // Changing the time span or interval needs a fresh section object and a full
                 // re-read, because the set of files differs. Other edits only redraw.
-                if (e.ChangedItem.Label.ToString() == "向前时间" || e.ChangedItem.Label.ToString() == "向后时间" || e.ChangedItem.Label.ToString() == "时间间隔")
+                if (e.ChangedItem.Label == "向前时间" || e.ChangedItem.Label == "向后时间" || e.ChangedItem.Label == "时间间隔")
                 {
                     if (section != null)
                     {
-                        ((IDisposable)section).Dispose();
+                        section.Dispose();
                         section = null;
                     }
                     section = new LevelTimeSection();
                     readFile();
                     prepareData();
                 }
-                if (e.ChangedItem.Label.ToString() == "等值线的线数")
+                if (e.ChangedItem.Label == "等值线的线数")
                 {
                     // Fewer than 13 contour lines is not accepted; the value is forced back up to
                     // 13 before the colours are reloaded.
@@ -749,7 +749,7 @@ namespace NumSection
             // section is disposed after the base form, and whether or not disposing is true.
             if (section != null)
             {
-                ((IDisposable)section).Dispose();
+                section.Dispose();
             }
         }
 

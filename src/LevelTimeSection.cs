@@ -1151,7 +1151,7 @@ namespace NumSection
                         // This is linear interpolation between the two rows. For example, with
                         // rows at 30 and 30.5, y = 30.2 and values 10 and 20, the result is 0.6*10
                         // + 0.4*20 = 14.
-                        float ltValue = (float)(Math.Abs((((PointF)ListPoints[j]).Y - maxElement.Lat) / LatDistance) * minElement.Value + Math.Abs((((PointF)ListPoints[j]).Y - minElement.Lat) / LatDistance) * maxElement.Value);
+                        float ltValue = Math.Abs((((PointF)ListPoints[j]).Y - maxElement.Lat) / LatDistance) * minElement.Value + Math.Abs((((PointF)ListPoints[j]).Y - minElement.Lat) / LatDistance) * maxElement.Value;
                         JWPointLT returnLT = new JWPointLT(((PointF)ListPoints[j]).X, ((PointF)ListPoints[j]).Y, minElement.height, minElement.time, ltValue);
                         ListSelectValuePoints.Add(returnLT);
                     }
@@ -1202,7 +1202,7 @@ namespace NumSection
                         // The weights are the distances to the opposite column, measured in grid
                         // steps, so the two weights sum to 1 when the point lies between the
                         // columns.
-                        float ltValue = (float)(Math.Abs((((PointF)ListPoints[j]).X - maxElement.Lon) / LonDistance) * minElement.Value + Math.Abs((((PointF)ListPoints[j]).X - minElement.Lon) / LonDistance) * maxElement.Value);
+                        float ltValue = Math.Abs((((PointF)ListPoints[j]).X - maxElement.Lon) / LonDistance) * minElement.Value + Math.Abs((((PointF)ListPoints[j]).X - minElement.Lon) / LonDistance) * maxElement.Value;
                         JWPointLT returnLT = new JWPointLT(((PointF)ListPoints[j]).X, ((PointF)ListPoints[j]).Y, minElement.height, minElement.time, ltValue);
                         ListSelectValuePoints.Add(returnLT);
                     }
@@ -1332,7 +1332,7 @@ namespace NumSection
             if (totalHours == 0)
                 return;
 
-            float xbili = (float)(XOYR.Width / totalHours);
+            float xbili = XOYR.Width / totalHours;
             for (int i = 0; i < ListSelectValuePoints.Count; i++)
             {
                 TimeSpan tts = ((JWPointLT)ListSelectValuePoints[i]).time - ((JWPointLT)ListSelectValuePoints[0]).time;  // 相差总小时数

@@ -179,9 +179,9 @@ namespace NumSection
                     }
                 }
                 // The header range is narrowed to the values actually kept, if any were.
-                if(ListValueData.Count>0 && tempMax<(float)numMax)
+                if(ListValueData.Count>0 && tempMax<numMax)
                     numMax=tempMax;
-                if(ListValueData.Count>0 && tempMin>(float)numMin)
+                if(ListValueData.Count>0 && tempMin>numMin)
                     numMin=tempMin; 
                 return true;
             }
@@ -235,9 +235,9 @@ namespace NumSection
                         ++index;
                     }
                 }
-                if (tempMax < (float)numMax)
+                if (tempMax < numMax)
                     numMax = tempMax;
-                if (tempMin > (float)numMin)
+                if (tempMin > numMin)
                     numMin = tempMin;
             }
         }
@@ -290,9 +290,9 @@ namespace NumSection
                         ++index;
                     }
                 }
-                if (ListValueData.Count > 0 && tempMax < (float)numMax)
+                if (ListValueData.Count > 0 && tempMax < numMax)
                     numMax = tempMax;
-                if (ListValueData.Count > 0 && tempMin > (float)numMin)
+                if (ListValueData.Count > 0 && tempMin > numMin)
                     numMin = tempMin;
                 return true;
             }
@@ -341,9 +341,9 @@ namespace NumSection
                         ++index;
                     }
                 }
-                if (tempMax < (float)numMax)
+                if (tempMax < numMax)
                     numMax = tempMax;
-                if (tempMin > (float)numMin)
+                if (tempMin > numMin)
                     numMin = tempMin;
             }
         }

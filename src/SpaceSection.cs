@@ -778,7 +778,7 @@ namespace NumSection
                         // Linear interpolation: each neighbour's value is weighted by the point's
                         // distance from the other neighbour, measured in grid steps. The height
                         // and time are taken from the lower neighbour.
-                        sum = (float)(Math.Abs((((PointF)ListPoints[j]).Y - tempEndPoint.Lat) / LatDistance) * tempStartPoint.Value + Math.Abs((((PointF)ListPoints[j]).Y - tempStartPoint.Lat) / LatDistance) * tempEndPoint.Value);
+                        sum = Math.Abs((((PointF)ListPoints[j]).Y - tempEndPoint.Lat) / LatDistance) * tempStartPoint.Value + Math.Abs((((PointF)ListPoints[j]).Y - tempStartPoint.Lat) / LatDistance) * tempEndPoint.Value;
                         point = new JWPoint(((PointF)ListPoints[j]).X, ((PointF)ListPoints[j]).Y, tempStartPoint.height, tempStartPoint.time, sum);
                         ListSelectValuePoints.Add(point);
                     }
@@ -837,7 +837,7 @@ namespace NumSection
                     {
                         // The weights are the distances to the other column in grid steps, as in
                         // the latitude case.
-                        sum = (float)(Math.Abs((((PointF)ListPoints[j]).X - tempEndPoint.Lon) / LonDistance) * tempStartPoint.Value + Math.Abs((((PointF)ListPoints[j]).X - tempStartPoint.Lon) / LonDistance) * tempEndPoint.Value);
+                        sum = Math.Abs((((PointF)ListPoints[j]).X - tempEndPoint.Lon) / LonDistance) * tempStartPoint.Value + Math.Abs((((PointF)ListPoints[j]).X - tempStartPoint.Lon) / LonDistance) * tempEndPoint.Value;
                         point = new JWPoint(((PointF)ListPoints[j]).X, ((PointF)ListPoints[j]).Y, tempStartPoint.height, tempStartPoint.time, sum);
                         ListSelectValuePoints.Add(point);
                     }
@@ -881,14 +881,14 @@ namespace NumSection
             if (ListSelectValuePoints == null)
                 return;
             float W, X0, kx, ky, layerY, gap;
-            W = (float)wholeLineDistance;
+            W = wholeLineDistance;
             X0 = 0;
             kx = 0;
             if ((W - X0) != 0)
             {
                 // kx is pixels per unit of along-line distance. When the line length is
                 // zero it stays 0, and every point maps to the chart's left edge.
-                kx = (float)(XOYR.Width / (W - X0));
+                kx = XOYR.Width / (W - X0);
             }
             // ky is pixels per unit of natural-log pressure. For example, with a height of 400,
             // YMin 1000 and YMax 100, ln 1000 - ln 100 ≈ 2.303, giving about 173.7 px per unit.
@@ -912,7 +912,7 @@ namespace NumSection
                 // The horizontal position is the distance from the first crossing, not from the
                 // clicked start point.
                 tempLength = (float)SectionGeometry.PointLength(startx, starty, ((JWPoint)ListSelectValuePoints[i]).Lon, ((JWPoint)ListSelectValuePoints[i]).Lat);
-                tp = new PointF(tempLength, (float)((JWPoint)ListSelectValuePoints[i]).height);
+                tp = new PointF(tempLength, ((JWPoint)ListSelectValuePoints[i]).height);
                 changePoint = PointChange.LnPXYChange(tp, originalPoint, X0, YMin, kx, ky);
                 ((JWPoint)ListSelectValuePoints[i]).X = changePoint.X;
                 ((JWPoint)ListSelectValuePoints[i]).Y = changePoint.Y;
@@ -924,7 +924,7 @@ namespace NumSection
             //取高度
             for (i = 0; i < ListValue.Count; i++)
             {
-                tp = new PointF(0, (float)((LayerJWPoints)ListValue[i]).height);
+                tp = new PointF(0, ((LayerJWPoints)ListValue[i]).height);
                 changePoint = PointChange.LnPXYChange(tp, originalPoint, X0, YMin, kx, ky);
                 layerY = changePoint.Y;
                 Listyju.Add(layerY);

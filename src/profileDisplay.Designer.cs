@@ -24,7 +24,7 @@ namespace NumSection
                 bmp.Dispose();
             }
 			if (space!=null)
-			((System.IDisposable)space).Dispose();
+			space.Dispose();
         }
 
         #region 组件设计器生成的代码

@@ -233,12 +233,12 @@ namespace NumSection
 		{
 			if(XMax-XMin!=0)
 			{
-				kx=(float)XOYR.Width/(XMax-XMin);
+				kx=XOYR.Width/(XMax-XMin);
 			}  
 			// The vertical axis is logarithmic in pressure. With YMin 1060 and YMax 75, ky = plot
 			// height / (ln 1060 - ln 75), so equal pressure ratios get equal heights and 1060 sits
 			// at the bottom edge.
-			ky=(float)XOYR.Height/((float)Math.Log(YMin)-(float)Math.Log(YMax));
+			ky=XOYR.Height/((float)Math.Log(YMin)-(float)Math.Log(YMax));
 			
 			PointF P=new PointF(XOYR.X,XOYR.Y+XOYR.Height);
 			
@@ -372,13 +372,13 @@ namespace NumSection
 		{
 			if(GlobalRes.micapsLog!=null)
 			{
-				GlobalRes.micapsLog.WriteLine("LOG_88_刷新属性"+e.ChangedItem.Label.ToString()); 
+				GlobalRes.micapsLog.WriteLine("LOG_88_刷新属性"+e.ChangedItem.Label); 
 				if(sProperty.iniOK)GlobalRes.micapsLog.WriteLine("LOG_88_iniOK"); 
 				if(space==null)GlobalRes.micapsLog.WriteLine("LOG_88_space is null"); 
 			}
 			if(sProperty!=null&&sProperty.iniOK)
 			{
-				if(e.ChangedItem.Label.ToString() == "资料路径")
+				if(e.ChangedItem.Label == "资料路径")
 				{
 				   	if(GlobalRes.micapsLog!=null)
 					{
@@ -390,7 +390,7 @@ namespace NumSection
 			
 			if((space!=null)&&(sProperty!=null&&sProperty.iniOK))
 			{
-			    if(e.ChangedItem.Label.ToString() == "资料路径") 
+			    if(e.ChangedItem.Label == "资料路径") 
 			    {
 				   	if(GlobalRes.micapsLog!=null)
 				{
@@ -398,15 +398,15 @@ namespace NumSection
 				}
 			}
 			    
-			    if(e.ChangedItem.Label.ToString() == "起始点经度"|| e.ChangedItem.Label.ToString() == "起始点纬度"
-			       || e.ChangedItem.Label.ToString() == "终止点经度"||e.ChangedItem.Label.ToString() == "终止点纬度" ) 
+			    if(e.ChangedItem.Label == "起始点经度"|| e.ChangedItem.Label == "起始点纬度"
+			       || e.ChangedItem.Label == "终止点经度"||e.ChangedItem.Label == "终止点纬度" ) 
 			    {
 			    	// A change to an endpoint rebuilds the section from scratch. The old
 			    	// SpaceSection is disposed, and the data is read again and resampled before
 			    	// redrawing.
 			    	if(space!=null)
 			    	{
-			    	  ((IDisposable)space).Dispose ();
+			    	  space.Dispose ();
 			    	  space=null;
 			    	}
 			    	space=new SpaceSection();
@@ -414,7 +414,7 @@ namespace NumSection
 				    prepareData();
 			    	
 				}
-				if(e.ChangedItem.Label.ToString() == "等值线的线数")
+				if(e.ChangedItem.Label == "等值线的线数")
 				{
 				   // Fewer than 13 contour levels are raised to 13 before the colours are
 				   // reloaded.
@@ -440,7 +440,7 @@ namespace NumSection
 		{
 			if(space!=null)
 			{
-				((IDisposable)space).Dispose ();
+				space.Dispose ();
 					space=null;
 			}
 			space=new SpaceSection();
@@ -555,7 +555,7 @@ namespace NumSection
 		            g.DrawString(System.Math.Round((numMin + (numMax - numMin) * i / sumlevel), 1).ToString(),
                         font,
                         Brushes.Black,
-                        new PointF((float)(5 + (i - removeGradesHigh) * width), 13));
+                        new PointF(5 + (i - removeGradesHigh) * width, 13));
 		        }
 		    }
 		    g.Dispose();
