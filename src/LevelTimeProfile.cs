@@ -324,7 +324,7 @@ namespace NumSection
                      PY = new string[8];  //纵坐标值测值
                      // Eight labels split the start-to-end line into seven equal steps. Label 0 is
                      // the start point and label 7 is the end point, each rounded to one decimal.
-                     for (int i = 0; i < 8; i++)
+                     for (int i = 0; i < PY.Length; i++)
                      {
                          //经度
                          float lon = s.X - (s.X - e.X) * i / 7;
@@ -336,7 +336,7 @@ namespace NumSection
                      // Label t sits at XOYR.Y + t*Height/7, so the first label is on the top edge
                      // and the last on the bottom edge, matching the seven intervals above.
                      float dh = XOYR.Height / 7;
-                     for (int t = 0; t < 8; t++)
+                     for (int t = 0; t < PY.Length; t++)
                      {
                          //左侧刻度点
                          PointF o1 = new PointF(XOYR.X, XOYR.Y + dh*t);

@@ -255,9 +255,9 @@ namespace NumSection
 			 	
 			 	String StrPressure=Convert.ToString(PY[i]);
 			 	
-			 	// Indices 0 and 10 are the frame edges (1060 and 75), so they get no tick or
-			 	// label. Changing the length of PY means changing these indices too.
-			 	if (!(i==0||i==10)) {
+			 	// The first and last entries are the frame edges (1060 and 75), so they get no
+			 	// tick or label.
+			 	if (!(i==0||i==PY.Length-1)) {
 			 	grap.DrawString(StrPressure ,font,Brushes.Black,leftTick.X-30,leftTick.Y-5);
 			 	grap.DrawString(StrPressure ,font,Brushes.Black,rightTick.X+5,rightTick.Y-5);
 			 	grap.DrawLine(pen,leftTick.X-4,leftTick.Y,leftTick.X+4,leftTick.Y);
