@@ -75,12 +75,12 @@ namespace NumSection
             InitializeComponent();
             profilePicture.Image = bmp;
 
-            // sProperty and cB must exist before propertyIni, which fills sProperty and loads
+            // sProperty and colorBar must exist before propertyIni, which fills sProperty and loads
             // colours. Settings are then attached to the property grid in Load, and only if
             // loading succeeded.
             sProperty = new LevelTimeProperty();
-            cB = new ColorLegend();
-            cB.Parent = colorLegend1;
+            colorBar = new ColorLegend();
+            colorBar.Parent = colorLegend1;
             propertyIni();
 
         }
@@ -221,7 +221,7 @@ namespace NumSection
                  //要求转换后的矩阵完好
                
                 isoline.property = sProperty;
-                isoline.isoLineLT(grap, section.ListSelectValuePoints, section.xju, section.yju, section.numMin, section.numMax, Co.AColor);
+                isoline.isoLineLT(grap, section.ListSelectValuePoints, section.xju, section.yju, section.numMin, section.numMax, colors.AColor);
 
                 //设置绘制点
                 if (sProperty.点显示)
@@ -430,15 +430,15 @@ namespace NumSection
         public void drawColorBar()
         {
             //event.color的绘制值
-            if (cB == null) return;
-            cB.Width = colorLegend1.Width;
-            cB.Height = colorLegend1.Height;
+            if (colorBar == null) return;
+            colorBar.Width = colorLegend1.Width;
+            colorBar.Height = colorLegend1.Height;
            
       
             if (section == null || sProperty == null || !sProperty.iniOK ||
                  section.ListSelectValuePoints == null || section.ListSelectValuePoints.Count < 1)
             {
-                cB.colorBarBitmap = null;
+                colorBar.colorBarBitmap = null;
                 colorLegend1.Refresh();
                 return;
             }
@@ -457,28 +457,28 @@ namespace NumSection
  
             // The palette must hold exactly removeGradesLow + 3 colours, which equals 等值线的线数; with any other
             // count the legend is cleared instead of being drawn with mismatched colours.
-            if (Co == null || Co.AColor == null || Co.AColor.Count != (removeGradesLow - removeGradesHigh + 3) || cB == null)
+            if (colors == null || colors.AColor == null || colors.AColor.Count != (removeGradesLow - removeGradesHigh + 3) || colorBar == null)
             {
-                cB.colorBarBitmap = null;
+                colorBar.colorBarBitmap = null;
                 colorLegend1.Refresh();
                 return;
             }
             // The 30 pixels left over give a 15-pixel margin on each side. For a 588-pixel legend
             // with 13 lines, each swatch is (588-30)/16 = 34 pixels wide.
-            int rectWidth = (cB.Width - 30) / (sumlevel + 3);
-            Bitmap map = new Bitmap(cB.Width, cB.Height);
+            int rectWidth = (colorBar.Width - 30) / (sumlevel + 3);
+            Bitmap map = new Bitmap(colorBar.Width, colorBar.Height);
             Graphics tGra = System.Drawing.Graphics.FromImage(map);
             tGra.SmoothingMode = SmoothingMode.HighQuality;
           
    
             Font f = new Font("Times new Roman", 9);
             Brush brushN = new System.Drawing.SolidBrush(Color.Wheat);
-            tGra.FillRectangle(brushN, new Rectangle(0, 0, cB.Width - 1, cB.Height - 1));
+            tGra.FillRectangle(brushN, new Rectangle(0, 0, colorBar.Width - 1, colorBar.Height - 1));
             brushN.Dispose();
             for (int i = removeGradesHigh; i < removeGradesLow + 3; ++i)
             {
 
-               brushN = new System.Drawing.SolidBrush((Color)Co.AColor[i - removeGradesHigh]);
+               brushN = new System.Drawing.SolidBrush((Color)colors.AColor[i - removeGradesHigh]);
                tGra.FillRectangle(brushN, new Rectangle(15 + (i - removeGradesHigh) * rectWidth, 2, rectWidth, 13));
                brushN.Dispose();
               
@@ -492,11 +492,11 @@ namespace NumSection
             tGra.Dispose();
             f.Dispose();
             // The new legend bitmap takes the place of the one the legend held before.
-            if (cB.colorBarBitmap != null) cB.colorBarBitmap.Dispose();
-            cB.colorBarBitmap = map;
+            if (colorBar.colorBarBitmap != null) colorBar.colorBarBitmap.Dispose();
+            colorBar.colorBarBitmap = map;
             map = null;
-            cB.Invalidate();
-            cB.BringToFront();
+            colorBar.Invalidate();
+            colorBar.BringToFront();
             colorLegend1.Refresh();
         }
         public void getColorList()
@@ -512,14 +512,14 @@ namespace NumSection
                 System.Windows.Forms.MessageBox.Show("颜色配置文件不存在");
             }
         }
-        private CColorList Co;
-        private ColorLegend cB;
+        private CColorList colors;
+        private ColorLegend colorBar;
         private int sum;
         //色标模式
         public void getColor()
         {
-            Co = null;
-            Co = new CColorList();
+            colors = null;
+            colors = new CColorList();
             int m = 0;
             if (sProperty != null)
             {
@@ -553,10 +553,10 @@ namespace NumSection
                     default:
                         break;
                 }
-                Co = CWtColor.GetColorListFromNo(m);
+                colors = CWtColor.GetColorListFromNo(m);
                 // The contour line count becomes the number of colour grades, which the legend
                 // check above relies on.
-                Co.SumGrade = sProperty.等值线的线数;
+                colors.SumGrade = sProperty.等值线的线数;
             }
         }
         private int getHour(ComboBox comboBox)

@@ -24,8 +24,8 @@ namespace NumSection
 		private string[] arrayHeight;
 		private int[] PY;
 		 private int sum = 0;
-		 private CColorList Co=null;
-		 private ColorLegend cB = null;
+		 private CColorList colors=null;
+		 private ColorLegend colorBar = null;
         private IsoLine isoline = new IsoLine();
 
 
@@ -53,10 +53,10 @@ namespace NumSection
 			InitializeComponent();
 			profilePicture.Image = bmp;
 			sProperty = new SpaceProperty();
-			cB = new ColorLegend();
-			// cB is parented to the colorLegend1 control, and drawColorBar sizes it to match that
+			colorBar = new ColorLegend();
+			// colorBar is parented to the colorLegend1 control, and drawColorBar sizes it to match that
 			// control.
-			cB.Parent = colorLegend1; 
+			colorBar.Parent = colorLegend1; 
 			
 			propertyIni();
 		
@@ -198,7 +198,7 @@ namespace NumSection
 		        }
 		
                 isoline.property = sProperty;
-		        isoline.isoLine(grap, space.ListSelectValuePoints , space.xju, space.yju , space.numMin, space.numMax,Co.AColor );
+		        isoline.isoLine(grap, space.ListSelectValuePoints , space.xju, space.yju , space.numMin, space.numMax,colors.AColor );
 		        if (sProperty.点显示) 
                 {
                     Pen p = new Pen(sProperty.点画笔颜色, 2.0f);
@@ -505,11 +505,11 @@ namespace NumSection
 		public void drawColorBar()
 		{
 		
-		    if (cB ==null) return;
-		    cB.Width = colorLegend1.Width;
-		    cB.Height =colorLegend1.Height;
+		    if (colorBar ==null) return;
+		    colorBar.Width = colorLegend1.Width;
+		    colorBar.Height =colorLegend1.Height;
 		    if (space == null || sProperty == null || sProperty.iniOK == false || space.ListSelectValuePoints == null || space.ListSelectValuePoints.Count < 1) {
-		        cB.colorBarBitmap = null;
+		        colorBar.colorBarBitmap = null;
 		        colorLegend1.Refresh();
 		        return;
 		    }
@@ -522,29 +522,29 @@ namespace NumSection
 		    // drawn.
 		    int removeGradesLow = sProperty.等值线的线数 - 3;
 		    int sumlevel = sProperty.等值线的线数;
-		    // Co is rebuilt by getColor on each drawProfile call, so the colour count follows the
+		    // colors is rebuilt by getColor on each drawProfile call, so the colour count follows the
 		    // current 配色方案 and 等值线的线数.
-		    if (Co == null || Co.AColor == null || Co.AColor.Count != removeGradesLow - removeGradesHigh + 3 || cB == null) 
+		    if (colors == null || colors.AColor == null || colors.AColor.Count != removeGradesLow - removeGradesHigh + 3 || colorBar == null) 
             {
-		        cB.colorBarBitmap = null;
+		        colorBar.colorBarBitmap = null;
 		        colorLegend1.Refresh();
 		        return;
 		    }
 		    // Cell width keeps a 15 px margin on each side and divides the rest into sumlevel+3
 		    // slots. For example, 557 px and 13 levels give (557-30)/16 = 32 px per cell.
-		    int width = (cB.Width - 30)/(sumlevel+3);
-		    Bitmap bmp = new Bitmap(cB.Width, cB.Height);
+		    int width = (colorBar.Width - 30)/(sumlevel+3);
+		    Bitmap bmp = new Bitmap(colorBar.Width, colorBar.Height);
 		    Graphics g = Graphics.FromImage(bmp);
 		    g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 		    Font font = new Font("Times new Roman", 9);
 		
 		    Brush B = new SolidBrush(Color.Wheat);
-		    g.FillRectangle( B, new Rectangle( 0, 0, cB.Width-1, cB.Height-1 )); 
+		    g.FillRectangle( B, new Rectangle( 0, 0, colorBar.Width-1, colorBar.Height-1 )); 
 		    B.Dispose();
                     				
 		    for(int i = removeGradesHigh;i < removeGradesLow+3;i++)
 		    {	
-                B = new SolidBrush((Color)Co.AColor[i - removeGradesHigh]);
+                B = new SolidBrush((Color)colors.AColor[i - removeGradesHigh]);
 		        g.FillRectangle( B, new Rectangle( 15+(i - removeGradesHigh)*width, 2, width, 13 ) ); 
 		        B.Dispose();
 		
@@ -562,11 +562,11 @@ namespace NumSection
 		    font.Dispose();
 		    // The legend keeps the bitmap, in place of the one it held before. The local reference is
 		    // cleared so this method does not reuse it.
-		    if (cB.colorBarBitmap != null) cB.colorBarBitmap.Dispose();
-		    cB.colorBarBitmap = bmp;
+		    if (colorBar.colorBarBitmap != null) colorBar.colorBarBitmap.Dispose();
+		    colorBar.colorBarBitmap = bmp;
 		    bmp =null;
-		    cB.Invalidate();
-		    cB.BringToFront();
+		    colorBar.Invalidate();
+		    colorBar.BringToFront();
 		    colorLegend1.Refresh();
 		}
 
@@ -592,8 +592,8 @@ namespace NumSection
 		/// </summary>
 		public void getColor()
 		{
-			Co = null;
-			Co= new CColorList();
+			colors = null;
+			colors= new CColorList();
 			int ch=0;
 			if(sProperty!=null)
 				{
@@ -607,8 +607,8 @@ namespace NumSection
 				    		case "浅蓝_深蓝": ch=3; break;
 				    		case "红_蓝": ch=4; break;
 					}
-				Co=CWtColor.GetColorListFromNo(ch);
-				Co.SumGrade=sProperty.等值线的线数;
+				colors=CWtColor.GetColorListFromNo(ch);
+				colors.SumGrade=sProperty.等值线的线数;
 				}
 		}
 		
