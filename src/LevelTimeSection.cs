@@ -378,18 +378,18 @@ namespace NumSection
                 int i;
                 for (i = j + 1; i < BehindFile.Count && islook == false; i++)
                 {
-                    DateTime f2 = new DateTime();
-                    DateTime l2 = new DateTime();
+                    DateTime fdate = new DateTime();
+                    DateTime ldate = new DateTime();
                     // 获取文件名（不要路径名）进行比较
                     try
                     {
-                        f1 = getDateFromFilename((string)BehindFile[j], out f2);
-                        l1 = getDateFromFilename((string)BehindFile[i], out l2);
+                        f1 = getDateFromFilename((string)BehindFile[j], out fdate);
+                        l1 = getDateFromFilename((string)BehindFile[i], out ldate);
                     }
                     catch (Exception)
                     {
-                        f2 = new DateTime();
-                        l2 = new DateTime();
+                        fdate = new DateTime();
+                        ldate = new DateTime();
                         f1 = false;
                         l1 = false;
                         
@@ -398,7 +398,7 @@ namespace NumSection
                     {                               // 较小时间未获取到时间做应用部分进行过滤
                         continue;
                     }
-                    TimeSpan ts = l2 - f2;              // 计算较大时间和较小时间的时间时间
+                    TimeSpan ts = ldate - fdate;              // 计算较大时间和较小时间的时间时间
                     if (ts.TotalHours >= minHoursDist)  //两时间差大于等于最小小时间间距时查找到文件
                     {
                         ListFile.Add(BehindFile[i]);
