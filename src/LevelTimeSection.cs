@@ -210,7 +210,7 @@ namespace NumSection
             // The files are deduplicated by time. When two files share a time, the selected file
             // always wins; otherwise the one with the smaller tie-break number (characters 9-11)
             // is kept.
-            Hashtable lt = new Hashtable();
+            Hashtable fileByTime = new Hashtable();
             foreach (string name in FormerListFile)
             {
                 DateTime dates = new DateTime(1, 1, 1, 0, 0, 0);
@@ -218,13 +218,13 @@ namespace NumSection
                 {
                     continue;
                 }
-                if (lt.ContainsKey(dates) == false)
+                if (fileByTime.ContainsKey(dates) == false)
                 {
-                    lt.Add(dates, name);                // 加入新的时间和文件列表,键值为文件时间
+                    fileByTime.Add(dates, name);                // 加入新的时间和文件列表,键值为文件时间
                 }
                 else
                 {
-                    string tmpname = (string)lt[dates];
+                    string tmpname = (string)fileByTime[dates];
                     // 获取文件名（不要路径名）进行比较
                     string tmpfilename = name.Substring(name.LastIndexOf('\\') + 1, name.Length - name.LastIndexOf('\\') - 1);
                     string tmpfilename2 = tmpname.Substring(tmpname.LastIndexOf('\\') + 1, tmpname.Length - tmpname.LastIndexOf('\\') - 1);
@@ -232,22 +232,22 @@ namespace NumSection
                     // 当两文件名不同时，文件名大的点层的时间间隔不同，去掉
                     if ((int.Parse(tmpfilename.Substring(9, 3)) <= int.Parse(tmpfilename2.Substring(9, 3)) && tmpname!=filePathName) || name==filePathName )
                     {
-                        lt[dates] = name;
+                        fileByTime[dates] = name;
                     }
                 }
             }
             // The files are rebuilt in ascending time order, so the selected file, being the
             // latest former file, ends up last.
             FormerListFile.Clear();
-            ArrayList datelist = new ArrayList(lt.Keys);
+            ArrayList datelist = new ArrayList(fileByTime.Keys);
             datelist.Sort();
             foreach (DateTime dates in datelist)
             {
-                FormerListFile.Add(lt[dates]);
+                FormerListFile.Add(fileByTime[dates]);
             }
             datelist.Clear();
             datelist = null;
-            lt.Clear();
+            fileByTime.Clear();
 
             // The same deduplication and sort as above is applied to the later files; here the
             // selected file ends up first.
@@ -258,13 +258,13 @@ namespace NumSection
                 {
                     continue;
                 }
-                if (lt.ContainsKey(dates) == false)
+                if (fileByTime.ContainsKey(dates) == false)
                 {
-                    lt.Add(dates, name);                // 加入新的时间和文件列表
+                    fileByTime.Add(dates, name);                // 加入新的时间和文件列表
                 }
                 else
                 {
-                    string tmpname = (string)lt[dates];
+                    string tmpname = (string)fileByTime[dates];
                     // 获取文件名（不要路径名）进行比较
                     string tmpfilename = name.Substring(name.LastIndexOf('\\') + 1, name.Length - name.LastIndexOf('\\') - 1);
                     string tmpfilename2 = tmpname.Substring(tmpname.LastIndexOf('\\') + 1, tmpname.Length - tmpname.LastIndexOf('\\') - 1);
@@ -272,19 +272,19 @@ namespace NumSection
                     // 当两文件名不同时，文件名大的点层的时间间隔不同，去掉
                     if ((int.Parse(tmpfilename.Substring(9, 3)) <= int.Parse(tmpfilename2.Substring(9, 3)) && tmpname!=filePathName) || name==filePathName)
                     {
-                        lt[dates] = name;
+                        fileByTime[dates] = name;
                     }
                 }
             }
             BehindListFile.Clear();
-            datelist = new ArrayList(lt.Keys);
+            datelist = new ArrayList(fileByTime.Keys);
             datelist.Sort();
             foreach (DateTime dates in datelist)
             {
-                BehindListFile.Add(lt[dates]);
+                BehindListFile.Add(fileByTime[dates]);
             }
-            lt.Clear();
-            lt = null;
+            fileByTime.Clear();
+            fileByTime = null;
             datelist.Clear();
             datelist = null;
              return true;

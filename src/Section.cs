@@ -404,10 +404,10 @@ namespace NumSection
         protected string createFileFromDate(string path, string filePattern, DateTime myDateTime)
         {
             string fileNameOut = "";
-            string MyString = "";
+            string dateString = "";
             //定义文件名解析的格式
-            MyString = myDateTime.ToString("yyyyMMddHHmmss");
-            fileNameOut = path + "\\" + MyString.Substring(2, 8) + filePattern.Substring(1, filePattern.Length - 1);
+            dateString = myDateTime.ToString("yyyyMMddHHmmss");
+            fileNameOut = path + "\\" + dateString.Substring(2, 8) + filePattern.Substring(1, filePattern.Length - 1);
 
             return fileNameOut;
         }
